@@ -1,0 +1,7 @@
+namespace SRDebugger
+{
+    /// <summary>
+    /// Signals a change in visibility. The flag gives the state after the change.
+    /// </summary>
+    public delegate void VisibilityChangedDelegate(bool isVisible);
+}
