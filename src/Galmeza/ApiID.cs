@@ -111,6 +111,32 @@ namespace Galmeza
         /// Add new endpoints at the end so that the existing implicit values stay the same.
         /// </summary>
         [Label("matching/invite_request"), RequestMethod(RequestMethod.Post)]
-        MatchingInviteRequest
+        MatchingInviteRequest,
+        [Label("user/regist_birthday"), RequestMethod(RequestMethod.Post)]
+        UserRegistBirthday,
+        [Label("shop/remaining_charge"), RequestMethod(RequestMethod.Get)]
+        ShopRemainingCharge,
+        [Label("player/heropower"), RequestMethod(RequestMethod.Get)]
+        PlayerHeroPower,
+        [Label("player/vstar"), RequestMethod(RequestMethod.Get)]
+        PlayerVStar,
+        [Label("player/login"), RequestMethod(RequestMethod.Post)]
+        PlayerLogin,
+        [Label("mission/show"), RequestMethod(RequestMethod.Get)]
+        MissionShow,
+        [Label("home/banner"), RequestMethod(RequestMethod.Get)]
+        HomeBanner,
+        [Label("card/list"), RequestMethod(RequestMethod.Get)]
+        CardList,
+        [Label("deck/swap"), RequestMethod(RequestMethod.Post)]
+        DeckSwap,
+        [Label("card/favorite"), RequestMethod(RequestMethod.Post)]
+        CardFavorite,
+        [Label("party/update"), RequestMethod(RequestMethod.Post)]
+        PartyUpdate,
+        [Label("legendia/equip"), RequestMethod(RequestMethod.Post)]
+        LegendiaEquip,
+        [Label("event/show"), RequestMethod(RequestMethod.Get)]
+        EventShow
     }
 }

@@ -120,6 +120,7 @@ namespace Galmeza
         void Update()
         {
             UpdateUserCard();
+            BackKeyInput();
         }
 
         /// <summary>

@@ -221,6 +221,7 @@ namespace Galmeza
 		/// </summary>
 		void Update()
 		{
+			BackKeyInput();
 		}
 
 		/// <summary>
@@ -339,6 +340,8 @@ namespace Galmeza
 				PartyManager.AddRecentlyCardList(drawnList[i].afterUserCardDto);
 			}
 
+			resultUi.OpenDialog();
+			resultUi.Initialise(drawnList, ui.showPreviewGashaInfo);
 			ui.finishGasha();
 
 			yield return null;

@@ -73,6 +73,7 @@ namespace Galmeza
 
         void Update()
         {
+            BackKeyInput();
         }
 
         /// <summary>

@@ -59,6 +59,7 @@ namespace Galmeza
 
 		private void Update()
 		{
+			BackKeyInput();
 		}
 
 		/// <summary>

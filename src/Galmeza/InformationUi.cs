@@ -173,7 +173,7 @@ namespace Galmeza
 
 			if ( openData != null )
 			{
-				OpenDispInformation( openData );
+				StartCoroutine( OpenDispInformation( openData ) );
 			}
 		}
 

@@ -80,6 +80,7 @@ namespace Galmeza
 		// Update is called once per frame
 		void Update()
 		{
+			BackKeyInput();
 		}
 
 		/// <summary>

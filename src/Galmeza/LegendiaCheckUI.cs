@@ -70,7 +70,7 @@ namespace Galmeza
 				enableTab[i].SetActive( activeTab );
 				if ( i < tabText.Count )
 				{
-					Text text = enableTab[i].GetComponentInChildren<Text>();
+					Text text = enableTab[i].GetComponentInChildren<Text>( true );
 					text.text = tabText[i];
 				}
 			}
@@ -83,7 +83,7 @@ namespace Galmeza
 				disableTab[i].SetActive( activeTab );
 				if ( i < tabText.Count )
 				{
-					Text text = disableTab[i].GetComponentInChildren<Text>();
+					Text text = disableTab[i].GetComponentInChildren<Text>( true );
 					text.text = tabText[i];
 				}
 			}

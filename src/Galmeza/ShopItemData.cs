@@ -170,7 +170,7 @@ namespace Galmeza
 					fukidashiIcon.sprite = IconManager.GetItemIcon(iconAssetPath);
 
 					// 吹き出し文.
-					fukidashiIcon.GetComponentInChildren<Text>().text = goods.salesGoodsMsg;
+					fukidashiIcon.GetComponentInChildren<Text>(true).text = goods.salesGoodsMsg;
 
 					// 吹き出しアクティブ.
 					fukidashiIcon.gameObject.SetActive(true);

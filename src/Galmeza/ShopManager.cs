@@ -119,6 +119,7 @@ namespace Galmeza
 
 		private void Update()
 		{
+			BackKeyInput();
 		}
 
 		private void BackKeyInput()
@@ -466,7 +467,7 @@ namespace Galmeza
 			else
 			{
 				SceneID backPage = SceneID.Home;
-				if (SceneChangeManager.SetShopMode != ShopMode.ShopMode.MODE_NORMAL)
+				if (SceneChangeManager.SetShopMode != SceneChangeManager.ShopMode.Default)
 				{
 					backPage = SceneChangeManager.ShopReturnPage;
 				}

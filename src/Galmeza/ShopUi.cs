@@ -269,7 +269,7 @@ namespace Galmeza
 			userInfoDispUi.UpdateUserInfo();
 
 			/// ショップに使うデータを改めて取得する
-			if (SceneChangeManager.SetShopMode == SceneChangeManager.ShopMode.Normal)
+			if (SceneChangeManager.SetShopMode == SceneChangeManager.ShopMode.Default)
 			{
 				// In normal mode the tab count and ids come from the shop data. Every other mode
 				// forces a single tab with a fixed id, so currentTab is reset for those modes.

@@ -1,0 +1,19 @@
+using Galmeza;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+	/// <summary>
+	/// The LayerTest scene: a back button.
+	/// </summary>
+	public static class LayerTestScene
+	{
+		[SceneBuilder(SceneID.LayerTest)]
+		public static void Build(GameObject root)
+		{
+			LayterTest test = Wiring.Add<LayterTest>(root, "LayerTest");
+			Wiring.Add<Button>(test.gameObject, "BackButton").onClick.AddListener(test.OnClickBack);
+		}
+	}
+}

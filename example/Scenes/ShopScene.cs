@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using Galmeza;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+	/// <summary>
+	/// The Shop scene: ShopManager, ShopUi (five tabs, the product list in ShopBG/ScrollView/ShopArea, the product
+	/// prefab), the product, birthday, birthday confirmation and parental consent dialogs.
+	/// </summary>
+	public static class ShopScene
+	{
+		const int TabCount = 5;
+
+		[SceneBuilder(SceneID.Shop)]
+		public static void Build(GameObject root)
+		{
+			ShopManager manager = Wiring.Child(root, "ShopManager").AddComponent<ShopManager>();
+			root.GetComponent<SceneRoot>().SceneInitalizerObject = manager.gameObject;
+			ShopUi ui = Wiring.Child(root, "ShopUi").AddComponent<ShopUi>();
+			Wiring.Set(manager, "windowTweenUi", ui.gameObject.AddComponent<WindowTweenUi>());
+
+			// the product list and the product prefab
+			GameObject shopBG = Wiring.Child(ui.gameObject, "ShopBG");
+			ShopScrollRect scroll = Wiring.Add<ShopScrollRect>(shopBG, "ScrollView");
+			Wiring.Set(ui, "shopBG", shopBG);
+			Wiring.Set(ui, "shopArea", Wiring.Child(scroll.gameObject, "ShopArea"));
+			GameObject prefabs = Wiring.Child(root, "Prefabs");
+			prefabs.SetActive(false);
+			GameObject item = Wiring.Child(prefabs, "ShopItem");
+			Image fukidashi = Wiring.Add<Image>(item, "FukidashiIcon");
+			Wiring.Add<Text>(fukidashi.gameObject, "Message");
+			ShopItemData data = Set(item.AddComponent<ShopItemData>(), "fukidashiIcon", fukidashi);
+			LegendiaIcon legendia = Wiring.Child(item, "LegendiaIcon").AddComponent<LegendiaIcon>();
+			Wiring.Fill(Set(legendia, "emblemModel", Wiring.Add<EmblemModel>(legendia.gameObject, "EmblemModel")));
+			Set(data, "legendiaIcon", legendia);
+			Wiring.Fill(Set(data, "emblemModel", Wiring.Add<EmblemModel>(item, "EmblemModel")));
+			foreach (string hidden in new[] { "FukidashiIcon", "LimitedIcon", "LegendiaIcon", "CardModel" }) {
+				item.transform.Find(hidden).gameObject.SetActive(false);
+			}
+			Wiring.Set(ui, "shopPrefab", item);
+
+			// the header tabs: the selected one (Enable) and the one to tap (Disable), each with the shop's name
+			GameObject header = Wiring.Child(ui.gameObject, "Header");
+			var enables = new List<GameObject>();
+			var disables = new List<GameObject>();
+			var enableNames = new List<Text>();
+			var names = new List<Text>();
+			var saleIcons = new List<GameObject>();
+			for (int i = 0; i < TabCount; i++) {
+				GameObject tab = Wiring.Child(header, "Tab" + i);
+				GameObject enable = Wiring.Child(tab, "Enable");
+				Button disable = Wiring.Add<Button>(tab, "Disable");
+				int index = i;
+				disable.onClick.AddListener(() => ui.OnClickTab(index));
+				enables.Add(enable);
+				disables.Add(disable.gameObject);
+				enableNames.Add(Wiring.Add<Text>(enable, "Name"));
+				names.Add(Wiring.Add<Text>(disable.gameObject, "Name"));
+				saleIcons.Add(Wiring.Child(tab, "SaleIcon"));
+			}
+			Set(ui, "enableTabList", enables);
+			Set(ui, "disableTabList", disables);
+			Set(ui, "headerEnableTabNameList", enableNames);
+			Set(ui, "headerTabNameList", names);
+			Set(ui, "saleIcons", saleIcons);
+			Text none = Wiring.Add<Text>(ui.gameObject, "NonePossession");
+			none.text = "商品がありません";
+			Set(ui, "nonePossession", none);
+			GameObject billingBack = Wiring.Child(ui.gameObject, "BillingBack");
+			billingBack.SetActive(false);
+			Set(ui, "billingBack", billingBack);
+			GameObject valueRoot = Wiring.Child(ui.gameObject, "ValueRoot");
+			Set(ui, "valueRoot", valueRoot);
+			Set(ui, "valueIcons", Wiring.Add<Image>(valueRoot, "ValueIcon"));
+			Set(ui, "valueText", Wiring.Add<Text>(valueRoot, "ValueText"));
+			Wiring.Fill(ui);
+			Wiring.OnClick(ui, "backButton", ui.OnClickClose);
+			Wiring.Add<Button>(ui.gameObject, "TosButton").onClick.AddListener(ui.OnClickTos);
+			Wiring.Add<Button>(ui.gameObject, "SettlementButton").onClick.AddListener(ui.OnClickSettlement);
+			Wiring.Add<Button>(ui.gameObject, "TransactionButton").onClick.AddListener(ui.OnClickTransaction);
+
+			// the dialogs
+			var product = Wiring.Child(root, "ProductDialog").AddComponent<ProductDialogUi>();
+			Wiring.Set(product, "emblemModel", Wiring.Add<EmblemModel>(product.gameObject, "EmblemModel"));
+			Wiring.Fill(product);
+			Wiring.OnClick(product, "purchaseButton", product.OnClickPurchase);
+			Wiring.Add<Button>(product.gameObject, "CloseButton").onClick.AddListener(product.OnClickClose);
+			var birthday = Wiring.Add<BirthdayDialog>(root, "BirthdayDialog");
+			Wiring.Add<Button>(birthday.gameObject, "OkButton").onClick.AddListener(birthday.OnClickOk);
+			Wiring.Add<Button>(birthday.gameObject, "CancelButton").onClick.AddListener(birthday.OnClickCancel);
+			var confirmation = Wiring.Add<BirthdayConfirmationDialog>(root, "BirthdayConfirmationDialog");
+			Wiring.Add<Button>(confirmation.gameObject, "YesButton").onClick.AddListener(confirmation.OnClickYes);
+			Wiring.Add<Button>(confirmation.gameObject, "NoButton").onClick.AddListener(confirmation.OnClickNo);
+			var consent = Wiring.Add<ParentalConsentDialog>(root, "ParentalConsentDialog");
+			Wiring.Add<Button>(consent.gameObject, "ConsentButton").onClick.AddListener(consent.OnClickConsent);
+			Wiring.Add<Button>(consent.gameObject, "DoNotBuyButton").onClick.AddListener(consent.OnClickDoNotBuy);
+			Wiring.Fill(manager);
+		}
+
+		static T Set<T>(T c, string field, object value) where T : Component
+		{
+			Wiring.Set(c, field, value);
+			return c;
+		}
+	}
+}

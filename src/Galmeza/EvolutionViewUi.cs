@@ -1,0 +1,9 @@
+namespace Galmeza
+{
+    /// <summary>
+    /// The card list's evolution view (the scene holds it; nothing is shown in it yet).
+    /// </summary>
+    public class EvolutionViewUi : CustomMonoBehaviour
+    {
+    }
+}

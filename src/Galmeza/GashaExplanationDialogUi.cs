@@ -1,0 +1,9 @@
+namespace Galmeza
+{
+	/// <summary>
+	/// Gacha explanation dialog held by the gacha scene.
+	/// </summary>
+	public class GashaExplanationDialogUi : BaseDialogUi
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Galmeza
+{
+    public class MCharacter
+    {
+        public int chid;
+        public string strChid;
+        public string name;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Galmeza
+{
+    public class MExternalConst
+    {
+        public string key;
+        public string value;
+    }
+}

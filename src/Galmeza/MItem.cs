@@ -1,0 +1,10 @@
+namespace Galmeza
+{
+    public class MItem
+    {
+        public int iid;
+        public string name;
+        public string type;
+        public string description;
+    }
+}

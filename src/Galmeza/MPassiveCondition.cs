@@ -1,0 +1,8 @@
+namespace Galmeza
+{
+    public class MPassiveCondition
+    {
+        public int psvCondId;
+        public int condId;
+    }
+}

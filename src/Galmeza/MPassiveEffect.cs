@@ -1,0 +1,9 @@
+namespace Galmeza
+{
+    public class MPassiveEffect
+    {
+        public int psvEffectId;
+        public int effectId;
+        public int value;
+    }
+}

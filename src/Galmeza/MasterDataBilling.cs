@@ -1,0 +1,6 @@
+namespace Galmeza
+{
+    public class MasterDataBilling : MsgPackData<MasterDataBilling, MBilling>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galmeza
+{
+    public class ShowCardDto : BaseRequestDto
+    {
+        public override ApiID ApiId { get { return ApiID.CardList; } }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Galmeza
+{
+	public static class Wars
+	{
+		public enum StageDifficulty
+		{
+			NORMAL,
+			HARD,
+		}
+	}
+}

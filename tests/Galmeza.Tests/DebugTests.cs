@@ -1,0 +1,90 @@
+using System.IO;
+using System.Linq;
+using com.adjust.sdk;
+using Xunit;
+
+namespace Galmeza.Tests
+{
+	public class DebugTests
+	{
+		const string Screen = "Debug/DebugManager/";
+
+		[Fact]
+		public void ShowsServerAccountAdIdVersionsAndScreenSizes()
+		{
+			using var game = Game.Start("Debug");
+			string screen = game.Run("show");
+			Assert.Contains("ServerText: \"" + Api.InitApiServerName + "\"\n    UidText: \"-1\"\n    UuidText: \"\"", screen);
+			Assert.Matches("IdfaText: \"[0-9a-f-]{36}\"", screen);
+			Assert.Contains("AppVersionText: \"" + UniVersionManager.GetVersion() + "\"\n    ResourceTypeText: \"Version(1.0.0)\"", screen);
+			Assert.Contains("gui: canvas : width:1136 height:640", screen);
+		}
+
+		[Fact]
+		public void ServerButtonSelectsTheServerResetsTheAccountAndReloadsMasterNextStart()
+		{
+			using var game = Game.Start("Debug");
+			Data.Save(Data.Key.UID, 7);
+			game.Run("tap " + Screen + "Server3Button");
+			Assert.Contains("ServerText: \"Development\"\n    UidText: \"-1\"", game.Run("show"));
+			Assert.Equal(0, Data.Load(Data.Key.MASTER_VERSION, -1));
+			Assert.Equal(Restart.State.NONE, Data.Load<Restart>(Data.Key.RESTART_STATE, null).state);
+
+			game.Restart("Debug");
+			Assert.Contains("ServerText: \"Development\"", game.Run("show"));
+			Assert.Equal((int)game.Server.State["masterVersion"], Data.Load(Data.Key.MASTER_VERSION, 0));
+		}
+
+		[Fact]
+		public void AccountResetClearsTheAccount()
+		{
+			using var game = Game.Start("Debug");
+			Data.Save(Data.Key.UUID, "abc");
+			PlayerManager.IsFirstInformation = true;
+			game.Run("tap " + Screen + "AccountResetButton");
+			Assert.Contains("UuidText: \"\"", game.Run("show"));
+			Assert.False(PlayerManager.IsFirstInformation);
+		}
+
+		[Fact]
+		public void AssetBundleCpkAndDataDeleteButtons()
+		{
+			using var game = Game.Start("Debug");
+			Data.Save(Data.Key.RESOURCE_VERSION, "42");
+			game.Run("tap " + Screen + "ResourceVersionButton");
+			Assert.Contains("ResourceVersionText: \"42\"", game.Run("show"));
+			game.Run("tap " + Screen + "AssetBundleDeleteButton");
+			Assert.Contains("ResourceVersionText: \"\"", game.Run("show"));
+
+			string cpk = Path.Combine(CriFsManager.CacheFolder, "sound.cpk");
+			Directory.CreateDirectory(CriFsManager.CacheFolder);
+			File.WriteAllText(cpk, "x");
+			game.Run("tap " + Screen + "CpkDeleteButton");
+			Assert.False(File.Exists(cpk));
+
+			Data.Save(Data.Key.UID, 7);
+			game.Run("tap " + Screen + "DataDeleteButton");
+			Assert.Equal(-1, Data.Load(Data.Key.UID, -1));
+		}
+
+		[Fact]
+		public void GameStartGoesToTermsOfService()
+		{
+			using var game = Game.Start("Debug");
+			game.Run("tap " + Screen + "GameStartButton");
+			Assert.StartsWith("scene: TermsOfService", game.Run("show"));
+		}
+
+		[Fact]
+		public void AdjustTestButtonsSendOnlyTheEventWithAToken()
+		{
+			using var game = Game.Start("Debug");
+			game.Run("tap " + Screen + "AdjustTest1Button");
+			game.Run("tap " + Screen + "AdjustTest2Button");
+			Assert.Empty(Adjust.TrackedEvents);
+			game.Run("tap " + Screen + "AdjustTest3Button");
+			AdjustEvent sent = Adjust.TrackedEvents.Single();
+			Assert.Equal((100.0, "JPY"), (sent.revenue.Value, sent.currency));
+		}
+	}
+}
