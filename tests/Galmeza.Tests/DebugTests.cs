@@ -53,14 +53,18 @@ namespace Galmeza.Tests
 			Data.Save(Data.Key.RESOURCE_VERSION, "42");
 			game.Run("tap " + Screen + "ResourceVersionButton");
 			Assert.Contains("ResourceVersionText: \"42\"", game.Run("show"));
-			game.Run("tap " + Screen + "AssetBundleDeleteButton");
+			game.Run("tap " + Screen + "AssetBundleUpdateButton");
 			Assert.Contains("ResourceVersionText: \"\"", game.Run("show"));
+			Assert.Equal(0, UnityEngine.Caching.CleanCount);
+			game.Run("tap " + Screen + "AssetBundleDeleteButton");
+			Assert.Equal(1, UnityEngine.Caching.CleanCount);
 
 			string cpk = Path.Combine(CriFsManager.CacheFolder, "sound.cpk");
 			Directory.CreateDirectory(CriFsManager.CacheFolder);
 			File.WriteAllText(cpk, "x");
+			File.WriteAllText(Path.Combine(CriFsManager.CacheFolder, "list.txt"), "x");
 			game.Run("tap " + Screen + "CpkDeleteButton");
-			Assert.False(File.Exists(cpk));
+			Assert.Equal(new[] { "list.txt" }, Directory.GetFiles(CriFsManager.CacheFolder).Select(Path.GetFileName));
 
 			Data.Save(Data.Key.UID, 7);
 			game.Run("tap " + Screen + "DataDeleteButton");

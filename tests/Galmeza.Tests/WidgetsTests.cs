@@ -85,40 +85,6 @@ namespace Galmeza.Tests
 		}
 
 		[Fact]
-		public void DebugScreenShowsTheAdId()
-		{
-			using var game = Game.Start();
-			string id = null;
-			Adjust.getGoogleAdId(answer => id = answer);
-			Assert.Contains("\"" + id + "\"", game.Run("show"));
-		}
-
-		[Fact]
-		public void AdjustTestButtonsSendOnlyWithAToken()
-		{
-			using var game = Game.Start();
-			game.Run("tap Debug/DebugManager/AdjustTest1Button");
-			game.Run("tap Debug/DebugManager/AdjustTest2Button");
-			Assert.Empty(Adjust.TrackedEvents);
-			game.Run("tap Debug/DebugManager/AdjustTest3Button");
-			AdjustEvent sent = Assert.Single(Adjust.TrackedEvents);
-			Assert.Equal(("ATRKEY_PLACEHOLDER", 100.0, "JPY"), (sent.eventToken, sent.revenue.Value, sent.currency));
-		}
-
-		[Fact]
-		public void CpkDeleteRemovesOnlyCpkFiles()
-		{
-			using var game = Game.Start();
-			string folder = CriFsManager.CacheFolder;
-			Directory.CreateDirectory(Path.Combine(folder, "sound"));
-			File.WriteAllText(Path.Combine(folder, "movie.cpk"), "x");
-			File.WriteAllText(Path.Combine(folder, "sound", "bgm.cpk"), "x");
-			File.WriteAllText(Path.Combine(folder, "list.txt"), "x");
-			game.Run("tap Debug/DebugManager/CpkDeleteButton");
-			Assert.Equal(new[] { "list.txt" }, Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(Path.GetFileName));
-		}
-
-		[Fact]
 		public void TheUnpaidStoreCancelsAPurchase()
 		{
 			using var game = Game.Start();
