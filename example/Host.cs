@@ -134,7 +134,7 @@ namespace Example
 			return "ok: tap " + path;
 		}
 
-		/// <summary>call PATH METHOD [ARGS]: a method (or property setter, set_x) of any component of the object, args converted to its parameters.</summary>
+		/// <summary>call PATH METHOD [ARGS]: a public method (or property setter, set_x) of any component of the object, args converted to its parameters.</summary>
 		static string Call(string args)
 		{
 			string[] parts = args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -144,7 +144,7 @@ namespace Example
 			string[] values = parts.Skip(2).ToArray();
 			foreach (Component c in Resolve(parts[0]).GetComponents<Component>()) {
 				for (Type type = c.GetType(); type != null; type = type.BaseType) {
-					foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 						object[] arguments;
 						if (method.Name != parts[1] || !TryConvert(values, method.GetParameters(), out arguments)) {
 							continue;

@@ -8,7 +8,7 @@ namespace Example
 	/// <summary>
 	/// Starts the game against the server stand-in and reads typed commands (see Host) from
 	/// standard input. Arguments, in any order: the first scene (SceneID, default Debug), the
-	/// server's port or base URL (default: the settings').
+	/// server's port on this machine (default: the settings').
 	/// </summary>
 	public static class Program
 	{
@@ -19,9 +19,6 @@ namespace Example
 				int port;
 				if (int.TryParse(arg, out port)) {
 					Api.SetHost("http://127.0.0.1:" + port + "/");
-				}
-				else if (arg.StartsWith("http://") || arg.StartsWith("https://")) {
-					Api.SetHost(arg.EndsWith("/") ? arg : arg + "/");
 				}
 				else {
 					firstScene = (SceneID)Enum.Parse(typeof(SceneID), arg, true);

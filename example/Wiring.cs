@@ -53,6 +53,15 @@ namespace Example
 			((UnityEngine.UI.Button)FieldOf(owner.GetType(), buttonField).GetValue(owner)).onClick.AddListener(listener);
 		}
 
+		/// <summary>For each name a new child "NameButton" (a name ending in Button is kept) whose tap calls owner's OnClickName.</summary>
+		public static void Buttons(Component owner, params string[] names)
+		{
+			foreach (string name in names) {
+				Add<UnityEngine.UI.Button>(owner.gameObject, name.EndsWith("Button") ? name : name + "Button").onClick
+					.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), owner, "OnClick" + name));
+			}
+		}
+
 		static FieldInfo FieldOf(Type type, string name)
 		{
 			for (Type t = type; t != null; t = t.BaseType) {

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Example
 {
-	/// <summary>
-	/// The Battle scene: Battle, holding the scene's root.
-	/// </summary>
 	public static class BattleScene
 	{
 		[SceneBuilder(SceneID.Battle)]

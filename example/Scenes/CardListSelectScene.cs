@@ -52,9 +52,8 @@ namespace Example
 			Wiring.Set(status, "favoriteButtonImage", favorite.gameObject.AddComponent<Image>());
 			Wiring.Set(status, "favoriteOnMark", Wiring.Child(favorite.gameObject, "FavoriteOn"));
 			Wiring.Fill(status);
-			Wiring.Add<Button>(status.gameObject, "CloseButton").onClick.AddListener(status.OnClickClose);
-			Wiring.Add<Button>(status.gameObject, "HomeButton").onClick.AddListener(status.OnClickHome);
-			Wiring.Add<Button>(skillLevelUp.gameObject, "CloseButton").onClick.AddListener(skillLevelUp.OnClickClose);
+			Wiring.Buttons(status, "Close", "Home");
+			Wiring.Buttons(skillLevelUp, "Close");
 
 			Wiring.Fill(manager);
 		}

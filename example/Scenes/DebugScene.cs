@@ -1,8 +1,5 @@
-using System;
 using Galmeza;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -13,12 +10,9 @@ namespace Example
 		public static void Build(GameObject root)
 		{
 			DebugManager debug = Wiring.Add<DebugManager>(root, "DebugManager");
-			foreach (string handler in new[] { "Server1Button", "Server2Button", "Server3Button", "Server4Button", "Server5Button", "ResourceMaster", "ResourceTrunk",
+			Wiring.Buttons(debug, "Server1Button", "Server2Button", "Server3Button", "Server4Button", "Server5Button", "ResourceMaster", "ResourceTrunk",
 				"ResourceVersion", "AccountResetButton", "AssetBundleUpdateButton", "AssetBundleDeleteButton", "CpkDeleteButton", "DataDeleteButton", "GameStartButton",
-				"AdjustTest1Button", "AdjustTest2Button", "AdjustTest3Button" }) {
-				Button button = Wiring.Add<Button>(debug.gameObject, handler.EndsWith("Button") ? handler : handler + "Button");
-				button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), debug, "OnClick" + handler));
-			}
+				"AdjustTest1Button", "AdjustTest2Button", "AdjustTest3Button");
 		}
 	}
 }

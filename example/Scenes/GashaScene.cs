@@ -104,15 +104,14 @@ namespace Example
 			Wiring.OnClick(result, "singleGashaButton", result.OnClickSingleGasha);
 			Wiring.OnClick(result, "multiGashaButton", result.OnClickMultipleGasha);
 			Wiring.Add<Button>(result.gameObject, "CloseButton").onClick.AddListener(result.OnclickClose);
-			Wiring.Add<Button>(review.gameObject, "ConsentButton").onClick.AddListener(review.OnClickConsent);
-			Wiring.Add<Button>(review.gameObject, "RefusalButton").onClick.AddListener(review.OnClickRefusal);
+			Wiring.Buttons(review, "Consent", "Refusal");
 			Wiring.Fill(info);
-			Wiring.Add<Button>(info.gameObject, "CloseButton").onClick.AddListener(info.OnClickClose);
+			Wiring.Buttons(info, "Close");
 			var skills = Wiring.Child(status.gameObject, "SkillView").AddComponent<GashaSkillViewUi>();
 			Wiring.Set(skills, "chargeTimePrefab", Wiring.Add<GashaSkillVewDataUi>(skills.gameObject, "SkillRow").gameObject);
 			Wiring.Fill(skills);
 			Wiring.Fill(status);
-			Wiring.Add<Button>(status.gameObject, "CloseButton").onClick.AddListener(status.OnClickClose);
+			Wiring.Buttons(status, "Close");
 			Wiring.Fill(manager);
 		}
 

@@ -29,37 +29,15 @@ namespace Example
 			Wiring.Set(ui, "loginBonusText", Wiring.Add<Text>(loginBonus.gameObject, "Message"));
 			Wiring.Add<Button>(loginBonus.gameObject, "CloseButton").onClick.AddListener(loginBonus.CloseDialog);
 			Wiring.Fill(ui);
-			Wiring.Add<Button>(ui.gameObject, "BoxButton").onClick.AddListener(ui.OnClickBox);
-			Wiring.Add<Button>(ui.gameObject, "QuizButton").onClick.AddListener(ui.OnClickQuiz);
-			Wiring.Add<Button>(ui.gameObject, "MissionButton").onClick.AddListener(ui.OnClickMission);
-			Wiring.Add<Button>(ui.gameObject, "StrengtheningButton").onClick.AddListener(ui.OnClickStrengthening);
-			Wiring.Add<Button>(ui.gameObject, "GashaButton").onClick.AddListener(ui.OnClickGasha);
-			Wiring.Add<Button>(ui.gameObject, "ShopButton").onClick.AddListener(ui.OnClickShop);
-			Wiring.Add<Button>(ui.gameObject, "FriendButton").onClick.AddListener(ui.OnClickFriend);
-			Wiring.Add<Button>(ui.gameObject, "WarsButton").onClick.AddListener(ui.OnClickWars);
-			Wiring.Add<Button>(ui.gameObject, "MyCollectionButton").onClick.AddListener(ui.OnClickMyCollection);
-			Wiring.Add<Button>(ui.gameObject, "OptionButton").onClick.AddListener(ui.OnClickOption);
+			Wiring.Buttons(ui, "Box", "Quiz", "Mission", "Strengthening", "Gasha", "Shop", "Friend", "Wars", "MyCollection", "Option");
 
 			BaseDialogUi bannerDialog = Wiring.Add<BaseDialogUi>(root, "BannerDialog");
 			Wiring.Add<Button>(bannerDialog.gameObject, "CloseButton").onClick.AddListener(bannerDialog.CloseDialog);
 			Wiring.Set(manager, "informationDialog", bannerDialog);
 
 			OptionMenu menu = Wiring.Add<OptionMenu>(root, "OptionMenu");
-			Wiring.Add<Button>(menu.gameObject, "TosButton").onClick.AddListener(menu.OnClickTos);
-			Wiring.Add<Button>(menu.gameObject, "SettlementButton").onClick.AddListener(menu.OnClickSettlement);
-			Wiring.Add<Button>(menu.gameObject, "TransactionButton").onClick.AddListener(menu.OnClickTransaction);
-			Wiring.Add<Button>(menu.gameObject, "DeviceChangeButton").onClick.AddListener(menu.OnClickDeviceChange);
-			Wiring.Add<Button>(menu.gameObject, "ReferenceButton").onClick.AddListener(menu.OnClickReference);
-			Wiring.Add<Button>(menu.gameObject, "CopyrightButton").onClick.AddListener(menu.OnClickCopyright);
-			Wiring.Add<Button>(menu.gameObject, "TitleButton").onClick.AddListener(menu.OnClickTitle);
-			Wiring.Add<Button>(menu.gameObject, "VGemButton").onClick.AddListener(menu.OnClickVGem);
-			Wiring.Add<Button>(menu.gameObject, "TakeoverButton").onClick.AddListener(menu.OnClickTakeover);
-			Wiring.Add<Button>(menu.gameObject, "HelpButton").onClick.AddListener(menu.OnClickHelp);
-			Wiring.Add<Button>(menu.gameObject, "ImageQualityButton").onClick.AddListener(menu.OnClickImageQuality);
-			Wiring.Add<Button>(menu.gameObject, "SoundSettingButton").onClick.AddListener(menu.OnClickSoundSetting);
-			Wiring.Add<Button>(menu.gameObject, "PushButton").onClick.AddListener(menu.OnClickPush);
-			Wiring.Add<Button>(menu.gameObject, "SavingModeButton").onClick.AddListener(menu.OnClickSavingMode);
-			Wiring.Add<Button>(menu.gameObject, "CloseButton").onClick.AddListener(menu.OnClickClose);
+			Wiring.Buttons(menu, "Tos", "Settlement", "Transaction", "DeviceChange", "Reference", "Copyright", "Title", "VGem", "Takeover", "Help",
+				"ImageQuality", "SoundSetting", "Push", "SavingMode", "Close");
 			foreach (BaseDialogUi dialog in menu.GetComponentsInChildren<BaseDialogUi>(true)) {
 				if (dialog != menu) {
 					Wiring.Add<Button>(dialog.gameObject, "CloseButton").onClick.AddListener(dialog.CloseDialog);

@@ -1,6 +1,5 @@
 using Galmeza;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -13,7 +12,7 @@ namespace Example
 		public static void Build(GameObject root)
 		{
 			LayterTest test = Wiring.Add<LayterTest>(root, "LayerTest");
-			Wiring.Add<Button>(test.gameObject, "BackButton").onClick.AddListener(test.OnClickBack);
+			Wiring.Buttons(test, "Back");
 		}
 	}
 }

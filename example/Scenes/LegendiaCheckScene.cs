@@ -34,7 +34,7 @@ namespace Example
 			Wiring.Set(ui, "enableTab", enableTab);
 			Wiring.Set(ui, "disableTab", disableTab);
 			Wiring.Fill(ui);
-			Wiring.Add<Button>(ui.gameObject, "BackButton").onClick.AddListener(ui.OnClickBack);
+			Wiring.Buttons(ui, "Back");
 
 			// the list: icons cloned from the template
 			GameObject list = Wiring.Child(browse.gameObject, "List");
@@ -49,7 +49,7 @@ namespace Example
 			Wiring.Set(dialog, "equipButtonText", Wiring.Add<Text>(equip.gameObject, "Text"));
 			Wiring.Set(dialog, "legendiaModel", Wiring.Add<LegendiaModel>(dialog.gameObject, "LegendiaModel"));
 			Wiring.Fill(dialog);
-			Wiring.Add<Button>(dialog.gameObject, "CloseButton").onClick.AddListener(dialog.OnClickClose);
+			Wiring.Buttons(dialog, "Close");
 			Wiring.Fill(manager);
 		}
 	}

@@ -77,25 +77,20 @@ namespace Example
 			Set(ui, "valueText", Wiring.Add<Text>(valueRoot, "ValueText"));
 			Wiring.Fill(ui);
 			Wiring.OnClick(ui, "backButton", ui.OnClickClose);
-			Wiring.Add<Button>(ui.gameObject, "TosButton").onClick.AddListener(ui.OnClickTos);
-			Wiring.Add<Button>(ui.gameObject, "SettlementButton").onClick.AddListener(ui.OnClickSettlement);
-			Wiring.Add<Button>(ui.gameObject, "TransactionButton").onClick.AddListener(ui.OnClickTransaction);
+			Wiring.Buttons(ui, "Tos", "Settlement", "Transaction");
 
 			// the dialogs
 			var product = Wiring.Child(root, "ProductDialog").AddComponent<ProductDialogUi>();
 			Wiring.Set(product, "emblemModel", Wiring.Add<EmblemModel>(product.gameObject, "EmblemModel"));
 			Wiring.Fill(product);
 			Wiring.OnClick(product, "purchaseButton", product.OnClickPurchase);
-			Wiring.Add<Button>(product.gameObject, "CloseButton").onClick.AddListener(product.OnClickClose);
+			Wiring.Buttons(product, "Close");
 			var birthday = Wiring.Add<BirthdayDialog>(root, "BirthdayDialog");
-			Wiring.Add<Button>(birthday.gameObject, "OkButton").onClick.AddListener(birthday.OnClickOk);
-			Wiring.Add<Button>(birthday.gameObject, "CancelButton").onClick.AddListener(birthday.OnClickCancel);
+			Wiring.Buttons(birthday, "Ok", "Cancel");
 			var confirmation = Wiring.Add<BirthdayConfirmationDialog>(root, "BirthdayConfirmationDialog");
-			Wiring.Add<Button>(confirmation.gameObject, "YesButton").onClick.AddListener(confirmation.OnClickYes);
-			Wiring.Add<Button>(confirmation.gameObject, "NoButton").onClick.AddListener(confirmation.OnClickNo);
+			Wiring.Buttons(confirmation, "Yes", "No");
 			var consent = Wiring.Add<ParentalConsentDialog>(root, "ParentalConsentDialog");
-			Wiring.Add<Button>(consent.gameObject, "ConsentButton").onClick.AddListener(consent.OnClickConsent);
-			Wiring.Add<Button>(consent.gameObject, "DoNotBuyButton").onClick.AddListener(consent.OnClickDoNotBuy);
+			Wiring.Buttons(consent, "Consent", "DoNotBuy");
 			Wiring.Fill(manager);
 		}
 

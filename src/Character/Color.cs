@@ -8,10 +8,5 @@ namespace Character
 		NONE,
 		RED,
 		BLUE,
-		YELLOW,
-		GREEN,
-		PINK,
-		BLACK,
-		WHITE,
 	}
 }

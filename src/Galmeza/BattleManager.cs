@@ -7,7 +7,6 @@ namespace Galmeza
 	{
 		static readonly List<BattleUnit> units = new List<BattleUnit>();
 
-		/// <summary>Puts a unit into the battle.</summary>
 		public static void AddBattleUnit(BattleUnit unit)
 		{
 			units.Add(unit);

@@ -9,7 +9,6 @@ namespace Galmeza
 			ENEMY,
 		}
 
-		/// <summary>The card a unit fights as.</summary>
 		public class BattleCard
 		{
 			public UserCardDto card;

@@ -63,14 +63,12 @@ namespace Galmeza
             joinMark.SetActive(DeckManager.IsCard(uCard));
         }
 
-        /// <summary>Tap (Button.onClick).</summary>
         public void OnClick()
         {
             IsLongPress = false;
             manager.Select(this);
         }
 
-        /// <summary>Long press.</summary>
         public void OnLongPress()
         {
             IsLongPress = true;

@@ -19,7 +19,6 @@ namespace Galmeza
 			skillViewUi.Initialize(card);
 		}
 
-		/// <summary>閉じるボタン</summary>
 		public void OnClickClose()
 		{
 			AtomSoundManager.PlaySe(SeCue.button_cancel);

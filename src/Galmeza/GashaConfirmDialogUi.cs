@@ -29,7 +29,6 @@ namespace Galmeza
 			costText.text = draw.valueQuantity.ToString();
 		}
 
-		/// <summary>OKボタン</summary>
 		public void OnClickGashaStart()
 		{
 			AtomSoundManager.PlaySe(SeCue.button_touch);
@@ -38,7 +37,6 @@ namespace Galmeza
 			if (OnclickGashaStartEvent != null) { OnclickGashaStartEvent(); }
 		}
 
-		/// <summary>キャンセル・閉じる</summary>
 		public void OnClickCloseDialog()
 		{
 			AtomSoundManager.PlaySe(SeCue.button_cancel);

@@ -1,8 +1,5 @@
 namespace Galmeza
 {
-	/// <summary>
-	/// Gacha explanation dialog held by the gacha scene.
-	/// </summary>
 	public class GashaExplanationDialogUi : BaseDialogUi
 	{
 	}

@@ -33,7 +33,6 @@ namespace Galmeza
 			viewImage.sprite = IconManager.GetItemIcon(AssetBundleUtility.GetAssetBundlePath(AssetBundleType.gashaview, gashaView.fileName));
 		}
 
-		/// <summary>閉じるボタン</summary>
 		public void OnClickClose()
 		{
 			AtomSoundManager.PlaySe(SeCue.button_cancel);

@@ -15,7 +15,6 @@ namespace Galmeza
         /// <summary>Values are the server's login bonus type numbers.</summary>
         public enum LoginBonusType
         {
-            NORMAL = 0,
             SPECIAL = 1,
         }
 

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Galmeza
 {
-	/// <summary>
-	/// The game's operation log.
-	/// </summary>
 	public static class LogManager
 	{
 		public static void saveLog(string message)

@@ -4,8 +4,6 @@ namespace Galmeza
     {
         public int cid;
         public string strCid;
-        public int chid;
-        public int sid;
         public string name;
         public int rarity;
         public int hp;

@@ -2,11 +2,10 @@ using System;
 
 namespace Galmeza
 {
-	/// <summary>A chapter of the wars (stage select): its id and title.</summary>
+	/// <summary>A chapter of the wars (stage select).</summary>
 	[Serializable]
 	public class MChapter
 	{
 		public int chapterId;
-		public string name;
 	}
 }

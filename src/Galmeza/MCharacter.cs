@@ -4,6 +4,5 @@ namespace Galmeza
     {
         public int chid;
         public string strChid;
-        public string name;
     }
 }

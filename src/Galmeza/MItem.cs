@@ -4,7 +4,5 @@ namespace Galmeza
     {
         public int iid;
         public string name;
-        public string type;
-        public string description;
     }
 }

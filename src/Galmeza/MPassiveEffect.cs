@@ -4,6 +4,5 @@ namespace Galmeza
     {
         public int psvEffectId;
         public int effectId;
-        public int value;
     }
 }

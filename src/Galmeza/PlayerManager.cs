@@ -15,8 +15,6 @@ namespace Galmeza
             public string uuid;
             public string name;
             public int level;
-            public int exp;
-            public int stamina;
             public int gemQuantity;
         }
 

@@ -34,7 +34,6 @@ namespace Galmeza
 
 		static JObject settings;
 
-		/// <summary>Loads the paths, then calls onComplete.</summary>
 		public static IEnumerator LoadAssets(string[] paths, Action onComplete = null)
 		{
 			isLoadingAsync = true;
@@ -67,7 +66,6 @@ namespace Galmeza
 			return texture as T;
 		}
 
-		/// <summary>Forgets every loaded asset.</summary>
 		public static void UnloadAssets()
 		{
 			assets.Clear();

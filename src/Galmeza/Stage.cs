@@ -6,8 +6,6 @@ namespace Galmeza
 		public enum Type
 		{
 			NONE,
-			MAIN_QUEST,
-			WORLD_DUNGEON,
 		}
 	}
 }

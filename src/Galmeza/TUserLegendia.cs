@@ -5,8 +5,6 @@ namespace Galmeza
 	[Serializable]
 	public class TUserLegendia
 	{
-		public long id;
-		public long uid;
 		public int lgdId;
 	}
 }

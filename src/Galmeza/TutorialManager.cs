@@ -63,7 +63,7 @@ namespace Galmeza
             Current = null;
         }
 
-        /// <summary>Texture sheets a story step shows: the gacha step's twenty backgrounds and characters.</summary>
+        /// <summary>Numbers of the tutorial_N textures a story step shows: 1 to 20 for the gacha step, none for the others.</summary>
         public static List<int> GetTextureIndexs(TutorialProgress progress)
         {
             return progress == TutorialProgress.Gasha ? Enumerable.Range(1, 20).ToList() : new List<int>();

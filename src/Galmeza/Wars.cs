@@ -5,7 +5,6 @@ namespace Galmeza
 		public enum StageDifficulty
 		{
 			NORMAL,
-			HARD,
 		}
 	}
 }

@@ -17,7 +17,6 @@ namespace Galmeza
 		/// <summary>True from opening a page until it is closed.</summary>
 		public bool IsOpen { get { return isOpen; } }
 
-		/// <summary>Opens a page by its URL.</summary>
 		public static void OpenWebView(string url)
 		{
 			WebViewManager manager = Instance;

@@ -18,10 +18,8 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		// Named after the texture, so the host can tell which picture a sprite shows.
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture ? texture.name : "" }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture ? texture.name : "" }; }
 	}
 
 	public sealed class Shader : Object
@@ -38,7 +36,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal Dictionary<string, object> m_Props = new Dictionary<string, object>();
-		internal Dictionary<string, string> m_Tags = new Dictionary<string, string>();
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = -1;
 		public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
@@ -46,12 +43,11 @@ namespace UnityEngine
 		{
 			shader = source.shader; renderQueue = source.renderQueue; name = source.name;
 			m_Props = new Dictionary<string, object>(source.m_Props);
-			m_Tags = new Dictionary<string, string>(source.m_Tags);
 		}
 		public Color color { get { return m_Props.TryGetValue("_Color", out var v) ? (Color)v : Color.white; } set { m_Props["_Color"] = value; } }
 		public void SetFloat(string name, float value) { m_Props[name] = value; }
-		public float GetFloat(string name) { return m_Props.TryGetValue(name, out var v) ? (float)v : 0f; }
-		public string GetTag(string tag, bool searchFallbacks) { return m_Tags.TryGetValue(tag, out var v) ? v : ""; }
+		// Shaders here define no tags.
+		public string GetTag(string tag, bool searchFallbacks) { return ""; }
 	}
 
 	public class Renderer : Component
@@ -77,7 +73,7 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 	}
 
-	[Serializable] public sealed class AnimationEvent { public float time; public string functionName = ""; }
+	public sealed class AnimationEvent { }
 	public sealed class AnimationClip : Object { }
 
 	public class RuntimeAnimatorController : Object { }

@@ -12,8 +12,6 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		public static float FrameTime = 1f / 30f;
-		// Exceptions thrown by lifecycle methods, coroutines and listeners (logged and passed over, as Unity does).
-		public static readonly List<Exception> Exceptions = new List<Exception>();
 
 		internal static int s_Frame, s_Suspend;
 		internal static double s_Time;
@@ -21,7 +19,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static readonly List<Object> s_DestroyQueue = new List<Object>();
-		static readonly List<GameObject> s_Pending = new List<GameObject>(), s_Assets = new List<GameObject>();
+		static readonly List<GameObject> s_Pending = new List<GameObject>();
 
 		// All live root objects of the loaded scenes, the DontDestroyOnLoad ones included.
 		public static List<GameObject> RootObjects { get { return SceneManager.AllRoots(); } }
@@ -60,8 +58,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var go in RootObjects) Safe(() => DestroyNow(go));
-			foreach (var go in s_Assets.ToArray()) Safe(() => DestroyNow(go));
-			s_Behaviours.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear(); s_Pending.Clear(); s_Assets.Clear();
+			s_Behaviours.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear(); s_Pending.Clear();
 			s_Suspend = s_Frame = 0; s_Time = 0; s_InFrame = false;
 			SceneManager.ResetScenes();
 			UnityWebRequest.ResetPending();
@@ -69,15 +66,6 @@ namespace UnityEngine
 			Application.OpenedUrls.Clear(); Application.QuitRequested = false; Application.targetFrameRate = -1;
 			PlayerPrefs.Reload();
 			GUI.Labels.Clear(); Caching.CleanCount = 0;
-			Exceptions.Clear();
-		}
-
-		// A prefab: a root outside every scene, getting no messages and not among RootObjects; Instantiate makes live copies.
-		public static GameObject NewPrefab(string name)
-		{
-			var go = new GameObject(name, false) { m_IsAsset = true };
-			s_Assets.Add(go);
-			return go;
 		}
 
 		internal static void ComponentAdded(Component c)
@@ -209,28 +197,13 @@ namespace UnityEngine
 			if (m != null) Safe(() => m.Invoke(target, null));
 		}
 
-		// SendMessage: the named method with one argument, or none, on each behaviour of the object.
-		internal static bool CallOnObject(GameObject go, string name, object arg)
-		{
-			bool any = false;
-			foreach (var c in go.m_Components.ToArray())
-			{
-				if (!(c is MonoBehaviour b) || b.m_Destroyed) continue;
-				var m = FindMethod(b.GetType(), name, 1);
-				if (m == null || arg == null && FindMethod(b.GetType(), name, 0) != null) m = FindMethod(b.GetType(), name, 0);
-				if (m == null) continue;
-				any = true;
-				Safe(() => m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }));
-			}
-			return any;
-		}
-
 		internal static object Safe(Func<object> f)
 		{
 			try { return f(); }
 			catch (Exception e) { LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); return null; }
 		}
 		internal static void Safe(Action f) { Safe(() => { f(); return null; }); }
-		internal static void LogException(Exception e) { Exceptions.Add(e); Debug.Log("Exception: " + e); }
+		// Exceptions thrown by lifecycle methods, coroutines and listeners are logged and passed over, as Unity does.
+		internal static void LogException(Exception e) { Debug.Log("Exception: " + e); }
 	}
 }

@@ -8,20 +8,16 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get { return (float)EngineHost.s_Time; } }
 		public static float deltaTime { get { return EngineHost.FrameTime; } }
-		public static int frameCount { get { return EngineHost.s_Frame; } }
 	}
 
-	// Each log call writes one line to Output (standard error by default, so standard output stays the host's).
+	// Each log call writes one line to standard error, so standard output stays the host's.
 	public static class Debug
 	{
-		public static TextWriter Output = Console.Error;
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message)
 		{
-			var w = Output;
-			if (w != null) lock (w) w.WriteLine(message == null ? "Null" : message.ToString());
+			lock (Console.Error) Console.Error.WriteLine(message == null ? "Null" : message.ToString());
 		}
 	}
 
@@ -43,7 +39,7 @@ namespace UnityEngine
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 
 	// Answers what the host says is held.
 	public static class Input

@@ -24,7 +24,6 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) routine.Finish(); }
 		public void StopAllCoroutines() { foreach (var c in m_Coroutines.ToArray()) c.Finish(); }
 	}
 
@@ -36,7 +35,6 @@ namespace UnityEngine
 	{
 		Action<AsyncOperation> m_Completed;
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 		// Subscribing after the end calls at once, as Unity.
 		public event Action<AsyncOperation> completed { add { if (isDone) value(this); else m_Completed += value; } remove { m_Completed -= value; } }
 		internal void Complete()

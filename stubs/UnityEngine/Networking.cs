@@ -20,15 +20,11 @@ namespace UnityEngine.Networking
 	public class UploadHandler : IDisposable
 	{
 		public byte[] data { get; protected set; }
-		public string contentType { get; set; }
 		public void Dispose() { }
 	}
 	public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { this.data = data; } }
 
-	public class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-		public UnityWebRequest webRequest { get; internal set; }
-	}
+	public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
 	public class UnityWebRequest : IDisposable
 	{
@@ -41,23 +37,13 @@ namespace UnityEngine.Networking
 		UnityWebRequestAsyncOperation m_Op;
 
 		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-		public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() }; }
-		// As Unity: the string is url-encoded and sent as a form body.
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			return new UnityWebRequest(uri, "POST") {
-				downloadHandler = new DownloadHandlerBuffer(),
-				uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(Uri.EscapeDataString(postData))) { contentType = "application/x-www-form-urlencoded" } };
-		}
 
 		public string url { get; set; }
 		public string method { get; set; }
 		public DownloadHandler downloadHandler { get; set; }
 		public UploadHandler uploadHandler { get; set; }
-		public int timeout { get; set; }   // seconds; 0 = the 30 s the frame waits at most
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get; private set; }
 		public Result result { get; private set; }
 		public bool isNetworkError { get { return result == Result.ConnectionError; } }
 		public bool isHttpError { get { return result == Result.ProtocolError; } }
@@ -66,15 +52,15 @@ namespace UnityEngine.Networking
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			m_Op = new UnityWebRequestAsyncOperation { webRequest = this };
+			m_Op = new UnityWebRequestAsyncOperation();
 			var msg = new HttpRequestMessage(new HttpMethod(method), url);
 			if (uploadHandler?.data != null)
 			{
 				msg.Content = new ByteArrayContent(uploadHandler.data);
-				msg.Content.Headers.TryAddWithoutValidation("Content-Type", m_Headers.TryGetValue("Content-Type", out var ct) ? ct : uploadHandler.contentType ?? "application/octet-stream");
+				msg.Content.Headers.TryAddWithoutValidation("Content-Type", m_Headers.TryGetValue("Content-Type", out var ct) ? ct : "application/octet-stream");
 			}
 			foreach (var kv in m_Headers) if (kv.Key != "Content-Type") msg.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
-			var token = new CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30)).Token;
+			var token = new CancellationTokenSource(TimeSpan.FromSeconds(30)).Token;
 			m_Task = Task.Run(async () =>
 			{
 				var r = await s_Client.SendAsync(msg, token).ConfigureAwait(false);
@@ -107,7 +93,6 @@ namespace UnityEngine.Networking
 			}
 			catch (OperationCanceledException) { error = "Request timeout"; }
 			catch (Exception e) { error = "Cannot connect to destination host (" + (e.InnerException ?? e).Message + ")"; }
-			isDone = true;
 			m_Op.Complete();
 		}
 

@@ -43,17 +43,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
 	public sealed class GameObject : Object
 	{
 		[NonSerialized] internal Transform m_Transform;
 		[NonSerialized] internal List<Component> m_Components = new List<Component>();
 		[NonSerialized] internal bool m_ActiveSelf = true;
 		[NonSerialized] internal SceneData m_Scene;   // on roots
-		[NonSerialized] internal bool m_IsAsset;      // a prefab root, outside every scene
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene)
 		{
@@ -66,7 +62,7 @@ namespace UnityEngine
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
-		public bool activeInHierarchy { get { return !m_Destroyed && !m_Transform.root.m_GameObject.m_IsAsset && ActiveChain; } }
+		public bool activeInHierarchy { get { return !m_Destroyed && ActiveChain; } }
 		internal bool ActiveChain { get { for (var t = m_Transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_ActiveSelf) return false; return true; } }
 
 		public void SetActive(bool value)
@@ -110,13 +106,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		// Calls the method of that name (any visibility) on every MonoBehaviour of the object.
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!EngineHost.CallOnObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.Log("Error: SendMessage " + methodName + " has no receiver!");
-		}
-
 		public static GameObject Find(string name)
 		{
 			foreach (var root in EngineHost.RootObjects)
@@ -136,7 +125,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
-		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -175,8 +163,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
 		public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
@@ -189,7 +175,7 @@ namespace UnityEngine
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			else SceneManager.RemoveRoot(go);
 			m_Parent = p;
-			if (p != null) { p.m_Children.Add(this); go.m_IsAsset = false; }
+			if (p != null) p.m_Children.Add(this);
 			else SceneManager.AddRoot(go, scene);
 			if (worldPositionStays)
 			{
@@ -214,7 +200,7 @@ namespace UnityEngine
 		public Transform FindChild(string n) { return Find(n); }   // the old Unity name of Find
 
 		// Components of this object and its descendants, depth first; unless includeInactive only of objects active in the
-		// hierarchy, the object itself too, as Unity (a prefab's objects count as active).
+		// hierarchy, the object itself too, as Unity.
 		internal void Collect<T>(List<T> l, bool includeInactive)
 		{
 			if (m_Destroyed || !includeInactive && !m_GameObject.ActiveChain) return;

@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { Keys[key] = value ?? ""; Save(); }
 		public static string GetString(string key, string defaultValue = "") { return Keys.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key, null), out int v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Keys.ContainsKey(key); }
 		public static void DeleteKey(string key) { Keys.Remove(key); Save(); }
 		public static void DeleteAll() { s_Keys = new Dictionary<string, string>(); Save(); }

@@ -18,7 +18,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal readonly SceneData m_Data;
 		internal Scene(SceneData data) { m_Data = data; }
-		public string name { get { return m_Data?.name; } }
 		public bool isLoaded { get { return m_Data != null && m_Data.loaded; } }
 		public bool IsValid() { return m_Data != null; }
 		public GameObject[] GetRootGameObjects() { return m_Data == null ? new GameObject[0] : m_Data.roots.FindAll(go => go).ToArray(); }
@@ -35,9 +34,6 @@ namespace UnityEngine.SceneManagement
 
 		public static void RegisterBuilder(string sceneName, Action build) { s_Builders[sceneName] = build; }
 
-		public static int sceneCount { get { return s_Loaded.Count; } }
-		public static Scene GetSceneAt(int index) { return new Scene(s_Loaded[index]); }
-		public static Scene GetActiveScene() { return new Scene(s_Active); }
 		public static Scene GetSceneByName(string name) { return new Scene(s_Loaded.Find(s => s.name == name)); }
 
 		// LoadScene builds at once (the host boots with it); LoadSceneAsync at the start of the next frame.
@@ -51,14 +47,6 @@ namespace UnityEngine.SceneManagement
 			var op = new AsyncOperation();
 			var data = New(sceneName);
 			s_Pending.Add(() => { Load(data, mode, build); op.Complete(); });
-			return op;
-		}
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			var s = s_Loaded.Find(x => x.name == sceneName);
-			if (s == null) return null;
-			var op = new AsyncOperation();
-			s_Pending.Add(() => { Unload(s); op.Complete(); });
 			return op;
 		}
 
@@ -119,7 +107,6 @@ namespace UnityEngine.SceneManagement
 		internal static void RemoveRoot(GameObject go) { go.m_Scene?.roots.Remove(go); go.m_Scene = null; }
 		internal static void MoveToDontDestroy(GameObject root)
 		{
-			if (root.m_IsAsset) return;
 			RemoveRoot(root);
 			AddRoot(root, s_DontDestroy);
 		}

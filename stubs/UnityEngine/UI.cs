@@ -15,7 +15,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		[NonSerialized] internal List<Delegate> m_Calls = new List<Delegate>();
-		public void RemoveAllListeners() { m_Calls.Clear(); }
 
 		// The copy Instantiate makes: listeners that are methods of objects inside the copied hierarchy call the copies.
 		internal UnityEventBase CloneWith(Func<object, object> remap)
@@ -30,7 +29,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 		public void Invoke() { foreach (UnityAction c in m_Calls.ToArray()) c(); }
 	}
 
@@ -38,7 +36,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in m_Calls.ToArray()) c(arg0); }
 	}
 }
@@ -61,15 +58,13 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-	// A rectangle of sizeDelta around the pivot (no anchoring to the parent).
+	// A 100 x 100 rectangle centred on the object (there is no layout here).
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		// Bottom-left, top-left, top-right, bottom-right, in world space.
 		public void GetWorldCorners(Vector3[] fourCornersArray)
 		{
-			float x0 = -pivot.x * sizeDelta.x, y0 = -pivot.y * sizeDelta.y, x1 = x0 + sizeDelta.x, y1 = y0 + sizeDelta.y;
+			float x0 = -50, y0 = -50, x1 = 50, y1 = 50;
 			fourCornersArray[0] = TransformPoint(new Vector3(x0, y0, 0)); fourCornersArray[1] = TransformPoint(new Vector3(x0, y1, 0));
 			fourCornersArray[2] = TransformPoint(new Vector3(x1, y1, 0)); fourCornersArray[3] = TransformPoint(new Vector3(x1, y0, 0));
 		}

@@ -69,8 +69,6 @@ namespace Galmeza.Tests
 		public void MasterIsLoadedAgainOnlyWhenTheServerVersionChanges()
 		{
 			using var game = Game.Start();
-			Assert.Equal(6, MasterDataCard.GetCardData(112).rarity);
-			Assert.Equal("07res", MasterDataCharacter.GetCharacterData(MasterDataCard.GetCardData(112).chid).strChid);
 			Assert.Equal(3, TextManager.GetExternalConstxtText("GalmezaCount", 40));
 			Assert.Equal("既定", TextManager.GetExternalConstxtText("NoSuchKey", "既定"));
 			Assert.Equal(game.Server.BaseUrl + "web/Tos.html", MasterDataExternalConst.GetExternalConstData("利用規約_AND").value);

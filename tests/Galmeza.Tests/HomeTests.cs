@@ -109,6 +109,11 @@ namespace Galmeza.Tests
 			game.Run("key escape");
 			game.Run("wait 3");
 			Assert.Contains("(hidden)", game.Run("show"));
+			game.Run("call Boot/SceneChangeManager ApplicationQuit");
+			game.Run("key escape");
+			Assert.True(SceneChangeManager.IsApplicationQuitDialog);
+			Assert.Contains("BannerDialog", game.Run("show"));
+			game.Run("tap Boot/SystemDialog/CancelButton");
 			game.Run("key escape");
 			Assert.DoesNotContain("BannerDialog", game.Run("show"));
 			game.Run("key escape");

@@ -16,6 +16,8 @@ namespace Galmeza.Tests
 			Assert.StartsWith("scene: Debug\nDebug\n  DebugManager", game.Run("show"));
 			Assert.NotNull(MasterDataCard.GetCardData(101));
 			Assert.Equal((int)game.Server.State["masterVersion"], Data.Load(Data.Key.MASTER_VERSION, 0));
+			Assert.Equal((string)game.Server.State["player"]["name"], PlayerManager.UserInfo.name);
+			Assert.Equal(game.Server.State["cards"]["userCards"].Count(), DeckManager.GetAllUserCard().Count);
 		}
 
 		class Probe : MonoBehaviour, SceneInitializer

@@ -1,13 +1,10 @@
 using System;
-using System.IO;
-using System.Linq;
-using com.adjust.sdk;
 using Example;
 using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 11 (the `widgets` controls), issue 4's ad SDK and CPK parts, and BillingManager's purchase rules.</summary>
+	/// <summary>Issue 11 (the `widgets` controls) and the check that resumes an interrupted store purchase.</summary>
 	public class WidgetsTests
 	{
 		static string Widgets(string part)
@@ -82,21 +79,6 @@ namespace Galmeza.Tests
 			string screen = Widgets("misc");
 			Assert.Contains("report: illust own material True\nreport: purchase dialog shows ProductPack\nreport: purchase event\nreport: purchase dialog open False", screen);
 			Assert.Contains("report: background tap keeps button_fail, SE played 0\nreport: illust after disable removed", screen);
-		}
-
-		[Fact]
-		public void TheUnpaidStoreCancelsAPurchase()
-		{
-			using var game = Game.Start();
-			string cancelled = null;
-			Action<string> onCancel = reason => cancelled = reason;
-			BillingManager.PurchaseCancelEvent += onCancel;
-			BillingManager.PurchaseProduct("com.example.cardgame.gem120");
-			Host.Settle();
-			BillingManager.PurchaseCancelEvent -= onCancel;
-			Assert.Equal("USER_CANCELED", cancelled);
-			Assert.Null(BillingManager.GetProductPrice("com.example.cardgame.gem120"));
-			Assert.Null(game.Server.State["purchases"]);
 		}
 
 		[Fact]

@@ -10,7 +10,6 @@ namespace com.adjust.sdk
 		public string eventToken { get; private set; }
 		public double? revenue { get; private set; }
 		public string currency { get; private set; }
-		public string transactionId { get; private set; }
 
 		public AdjustEvent(string eventToken)
 		{
@@ -25,7 +24,6 @@ namespace com.adjust.sdk
 
 		public void setTransactionId(string transactionId)
 		{
-			this.transactionId = transactionId;
 		}
 	}
 
@@ -33,7 +31,6 @@ namespace com.adjust.sdk
 	{
 		private static string googleAdId;
 
-		/// <summary>Every event tracked, oldest first.</summary>
 		public static readonly List<AdjustEvent> TrackedEvents = new List<AdjustEvent>();
 
 		/// <summary>Answers through the callback with this device's advertising id (one id for the whole run).</summary>

@@ -20,16 +20,12 @@ public class GrowthPush
 
 	/// <summary>The environment the device token was asked for; null before RequestDeviceToken.</summary>
 	public Environment? TokenEnvironment { get; private set; }
-	public string SenderId { get; private set; }
 	public int BadgeClears { get; private set; }
-	/// <summary>Event names tracked, oldest first.</summary>
 	public List<string> TrackedEvents { get; } = new List<string>();
-	/// <summary>Tags as last set.</summary>
 	public Dictionary<string, string> Tags { get; } = new Dictionary<string, string>();
 
 	public void RequestDeviceToken(string senderId, Environment environment)
 	{
-		SenderId = senderId;
 		TokenEnvironment = environment;
 	}
 
@@ -61,7 +57,6 @@ public class GrowthPush
 	public void Reset()
 	{
 		TokenEnvironment = null;
-		SenderId = null;
 		BadgeClears = 0;
 		TrackedEvents.Clear();
 		Tags.Clear();

@@ -9,15 +9,11 @@ public class Growthbeat
 		return instance;
 	}
 
-	public string ApplicationId { get; private set; }
-	public string CredentialId { get; private set; }
 	public bool Initialized { get; private set; }
 	public bool Started { get; private set; }
 
 	public void Initialize(string applicationId, string credentialId)
 	{
-		ApplicationId = applicationId;
-		CredentialId = credentialId;
 		Initialized = true;
 	}
 
@@ -38,7 +34,6 @@ public class Growthbeat
 	/// <summary>Back to a fresh process (the host resets between runs).</summary>
 	public void Reset()
 	{
-		ApplicationId = CredentialId = null;
 		Initialized = Started = false;
 	}
 }

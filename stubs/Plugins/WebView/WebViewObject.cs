@@ -1,5 +1,5 @@
 // Stand-in for the native web view plug-in (unity-webview's WebViewObject). No page is drawn: it keeps the page asked
-// for, the margins and the visibility for the host to show; SendMessageFromPage is what the page's script would send,
+// for and the visibility for the host to show; SendMessageFromPage is what the page's script would send,
 // and reaches the Init callback as with the plug-in.
 using System;
 using UnityEngine;
@@ -10,8 +10,6 @@ public class WebViewObject : MonoBehaviour
 
 	public string Url { get; private set; }
 	public bool Visible { get; private set; }
-	/// <summary>Left, top, right, bottom in screen pixels.</summary>
-	public int[] Margins { get; private set; } = new int[4];
 
 	public void Init(Action<string> cb)
 	{
@@ -25,7 +23,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetMargins(int left, int top, int right, int bottom)
 	{
-		Margins = new[] { left, top, right, bottom };
 	}
 
 	public void SetVisibility(bool v)
