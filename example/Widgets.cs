@@ -195,9 +195,8 @@ namespace Example
 
 		static void Load(IEnumerable<string> paths)
 		{
-			new GameObject("WidgetsLoader").AddComponent<Api.Runner>().StartCoroutine(ResourceManager.LoadAssets(paths.ToArray()));
+			SingletonMonoBehaviour<SceneChangeManager>.Instance.StartCoroutine(ResourceManager.LoadAssets(paths.ToArray()));
 			Host.Settle();
-			UnityEngine.Object.DestroyImmediate(GameObject.Find("WidgetsLoader"));
 		}
 	}
 }

@@ -28,10 +28,11 @@ namespace Example
 			return c;
 		}
 
-		/// <summary>Sets a (private) serialized field, as a scene file would: prefabs, materials, values.</summary>
-		public static void Set(Component c, string fieldName, object value)
+		/// <summary>Sets a (private) serialized field, as a scene file would: prefabs, materials, values. Returns c.</summary>
+		public static T Set<T>(T c, string fieldName, object value) where T : Component
 		{
 			FieldOf(c.GetType(), fieldName).SetValue(c, value);
+			return c;
 		}
 
 		/// <summary>A new child object named name holding a (filled) T.</summary>

@@ -31,11 +31,11 @@ namespace Example
 			GameObject item = Wiring.Child(prefabs, "ShopItem");
 			Image fukidashi = Wiring.Add<Image>(item, "FukidashiIcon");
 			Wiring.Add<Text>(fukidashi.gameObject, "Message");
-			ShopItemData data = Set(item.AddComponent<ShopItemData>(), "fukidashiIcon", fukidashi);
+			ShopItemData data = Wiring.Set(item.AddComponent<ShopItemData>(), "fukidashiIcon", fukidashi);
 			LegendiaIcon legendia = Wiring.Child(item, "LegendiaIcon").AddComponent<LegendiaIcon>();
-			Wiring.Fill(Set(legendia, "emblemModel", Wiring.Add<EmblemModel>(legendia.gameObject, "EmblemModel")));
-			Set(data, "legendiaIcon", legendia);
-			Wiring.Fill(Set(data, "emblemModel", Wiring.Add<EmblemModel>(item, "EmblemModel")));
+			Wiring.Fill(Wiring.Set(legendia, "emblemModel", Wiring.Add<EmblemModel>(legendia.gameObject, "EmblemModel")));
+			Wiring.Set(data, "legendiaIcon", legendia);
+			Wiring.Fill(Wiring.Set(data, "emblemModel", Wiring.Add<EmblemModel>(item, "EmblemModel")));
 			foreach (string hidden in new[] { "FukidashiIcon", "LimitedIcon", "LegendiaIcon", "CardModel" }) {
 				item.transform.Find(hidden).gameObject.SetActive(false);
 			}
@@ -60,21 +60,21 @@ namespace Example
 				names.Add(Wiring.Add<Text>(disable.gameObject, "Name"));
 				saleIcons.Add(Wiring.Child(tab, "SaleIcon"));
 			}
-			Set(ui, "enableTabList", enables);
-			Set(ui, "disableTabList", disables);
-			Set(ui, "headerEnableTabNameList", enableNames);
-			Set(ui, "headerTabNameList", names);
-			Set(ui, "saleIcons", saleIcons);
+			Wiring.Set(ui, "enableTabList", enables);
+			Wiring.Set(ui, "disableTabList", disables);
+			Wiring.Set(ui, "headerEnableTabNameList", enableNames);
+			Wiring.Set(ui, "headerTabNameList", names);
+			Wiring.Set(ui, "saleIcons", saleIcons);
 			Text none = Wiring.Add<Text>(ui.gameObject, "NonePossession");
 			none.text = "商品がありません";
-			Set(ui, "nonePossession", none);
+			Wiring.Set(ui, "nonePossession", none);
 			GameObject billingBack = Wiring.Child(ui.gameObject, "BillingBack");
 			billingBack.SetActive(false);
-			Set(ui, "billingBack", billingBack);
+			Wiring.Set(ui, "billingBack", billingBack);
 			GameObject valueRoot = Wiring.Child(ui.gameObject, "ValueRoot");
-			Set(ui, "valueRoot", valueRoot);
-			Set(ui, "valueIcons", Wiring.Add<Image>(valueRoot, "ValueIcon"));
-			Set(ui, "valueText", Wiring.Add<Text>(valueRoot, "ValueText"));
+			Wiring.Set(ui, "valueRoot", valueRoot);
+			Wiring.Set(ui, "valueIcons", Wiring.Add<Image>(valueRoot, "ValueIcon"));
+			Wiring.Set(ui, "valueText", Wiring.Add<Text>(valueRoot, "ValueText"));
 			Wiring.Fill(ui);
 			Wiring.OnClick(ui, "backButton", ui.OnClickClose);
 			Wiring.Buttons(ui, "Tos", "Settlement", "Transaction");
@@ -92,12 +92,6 @@ namespace Example
 			var consent = Wiring.Add<ParentalConsentDialog>(root, "ParentalConsentDialog");
 			Wiring.Buttons(consent, "Consent", "DoNotBuy");
 			Wiring.Fill(manager);
-		}
-
-		static T Set<T>(T c, string field, object value) where T : Component
-		{
-			Wiring.Set(c, field, value);
-			return c;
 		}
 	}
 }

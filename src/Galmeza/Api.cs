@@ -21,10 +21,13 @@ namespace Galmeza
         {
         }
 
-        class Settings
+        internal class Settings
         {
             public Dictionary<string, string> servers;
             public string webUrl;
+            public string appVersion;
+            public string resourceType;
+            public string resourceVersion;
         }
 
         static Settings settings;
@@ -32,7 +35,8 @@ namespace Galmeza
         static Runner runner;
         static int serverIndex = -1;
 
-        static Settings Current
+        /// <summary>Settings/settings.json, read once.</summary>
+        internal static Settings Current
         {
             get { return settings ?? (settings = JsonConvert.DeserializeObject<Settings>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Settings", "settings.json")))); }
         }

@@ -72,8 +72,7 @@ namespace Galmeza
                 var clone = Instantiate(bannerPrefab);
                 clone.name = "Banner" + banner.bannerId;
                 clone.transform.SetParent(bannerArea.transform, false);
-                var texture = ResourceManager.GetAsset<Texture2D>(AssetBundleUtility.GetAssetBundlePath(AssetBundleType.homebanner, banner.imgFile));
-                clone.GetComponent<Image>().sprite = texture == null ? null : Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                clone.GetComponent<Image>().sprite = ResourceManager.GetAsset<Sprite>(AssetBundleUtility.GetAssetBundlePath(AssetBundleType.homebanner, banner.imgFile));
                 var link = banner.link;
                 clone.GetComponent<Button>().onClick.AddListener(() => OnClickBanner(link));
                 bannerObjects.Add(clone);

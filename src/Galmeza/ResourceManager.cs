@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using Newtonsoft.Json.Linq;
 
 namespace Galmeza
 {
@@ -31,8 +29,6 @@ namespace Galmeza
 
 		/// <summary>True while a LoadAssets is loading (placeholders load at once, within the call's first step).</summary>
 		public static bool isLoadingAsync { get; private set; }
-
-		static JObject settings;
 
 		public static IEnumerator LoadAssets(string[] paths, Action onComplete = null)
 		{
@@ -73,7 +69,7 @@ namespace Galmeza
 
 		public static Type GetResourceType()
 		{
-			string label = (string)Settings()["resourceType"];
+			string label = Api.Current.resourceType;
 			foreach (Type type in Enum.GetValues(typeof(Type))) {
 				if (LabelAttribute.GetLabel(type) == label) {
 					return type;
@@ -84,16 +80,7 @@ namespace Galmeza
 
 		public static string GetResourceVersion()
 		{
-			return (string)Settings()["resourceVersion"] ?? string.Empty;
-		}
-
-		static JObject Settings()
-		{
-			if (settings == null) {
-				string file = Path.Combine(AppContext.BaseDirectory, "Settings", "settings.json");
-				settings = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
-			}
-			return settings;
+			return Api.Current.resourceVersion ?? string.Empty;
 		}
 	}
 }

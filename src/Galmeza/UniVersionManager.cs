@@ -1,7 +1,3 @@
-using System;
-using System.IO;
-using Newtonsoft.Json.Linq;
-
 namespace Galmeza
 {
     public static class UniVersionManager
@@ -9,8 +5,7 @@ namespace Galmeza
         /// <summary>The app version written in Settings/settings.json.</summary>
         public static string GetVersion()
         {
-            string path = Path.Combine(AppContext.BaseDirectory, "Settings", "settings.json");
-            return (string)JObject.Parse(File.ReadAllText(path))["appVersion"];
+            return Api.Current.appVersion;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace GameServer
 			{
 				return new JObject { ["listItem"] = seen["listItem"].DeepClone() };
 			}
-			JObject product = State["master"]["billing"].Cast<JObject>().FirstOrDefault(b => (string)b["platformProductId"] == productId);
+			JObject product = MasterRow("billing", "platformProductId", productId);
 			if (product == null)
 			{
 				return Error(1, "商品が見つかりません");

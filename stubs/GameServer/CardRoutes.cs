@@ -9,11 +9,6 @@ namespace GameServer
 	{
 		JObject Cards { get { return (JObject)State["cards"]; } }
 
-		JObject MasterRow(string table, string key, JToken value)
-		{
-			return State["master"][table].Cast<JObject>().FirstOrDefault(row => JToken.DeepEquals(row[key], value));
-		}
-
 		JObject UserCardRow(int cid)
 		{
 			return Cards["userCards"].Cast<JObject>().FirstOrDefault(row => (int)row["cid"] == cid);
@@ -27,7 +22,7 @@ namespace GameServer
 			var tUserCard = row == null ? new JObject { ["id"] = 0, ["uid"] = 0, ["cid"] = cid, ["favoriteFlag"] = 0 } : (JObject)row.DeepClone();
 			if (row != null)
 			{
-				tUserCard["uid"] = State["player"]["uid"];
+				tUserCard["uid"] = Player["uid"];
 			}
 			return new JObject
 			{
@@ -45,7 +40,7 @@ namespace GameServer
 			if (row == null)
 			{
 				var rows = (JArray)Cards["userCards"];
-				row = new JObject { ["id"] = rows.Select(r => (long)r["id"]).DefaultIfEmpty(0).Max() + 1, ["cid"] = cid, ["favoriteFlag"] = 0 };
+				row = new JObject { ["id"] = NextId(rows), ["cid"] = cid, ["favoriteFlag"] = 0 };
 				rows.Add(row);
 			}
 			return row;
@@ -57,8 +52,13 @@ namespace GameServer
 			var rows = (JArray)Cards["userLegendia"];
 			if (!rows.Any(row => (long)row["lgdId"] == lgdId))
 			{
-				rows.Add(new JObject { ["id"] = rows.Select(r => (long)r["id"]).DefaultIfEmpty(0).Max() + 1, ["lgdId"] = lgdId });
+				rows.Add(new JObject { ["id"] = NextId(rows), ["lgdId"] = lgdId });
 			}
+		}
+
+		static long NextId(JArray rows)
+		{
+			return rows.Select(r => (long)r["id"]).DefaultIfEmpty(0).Max() + 1;
 		}
 
 		bool Owned(JToken ids)

@@ -2,7 +2,6 @@
 // view banners, and the draw, which takes the cost and gives cards picked at random from the series'
 // line-up. Reads data.json's "gacha" and changes the player's gems, items and cards while the server runs.
 using System;
-using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -14,14 +13,6 @@ namespace GameServer
 
 		JObject Gacha { get { return (JObject)State["gacha"]; } }
 
-		/// <summary>A series is open from its startTime until its endTime (either may be left out).</summary>
-		static bool IsOpen(JToken series)
-		{
-			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			string start = (string)series["startTime"], end = (string)series["endTime"];
-			return (start == null || string.CompareOrdinal(start, now) <= 0) && (end == null || string.CompareOrdinal(now, end) < 0);
-		}
-
 		/// <summary>The open series; a "tutorial" series is listed only until the player's gacha tutorial is done.</summary>
 		[Route("gacha/get/list")]
 		JToken GachaGetList(JObject request)
@@ -29,7 +20,7 @@ namespace GameServer
 			bool tutorialDone = (bool?)ServerDataState["TutorialGasha"] ?? false;
 			return new JObject
 			{
-				["listGashaInfoDto"] = new JArray(Gacha["series"].Where(s => IsOpen(s) && !((bool?)s["tutorial"] == true && tutorialDone)).Select(s => s.DeepClone())),
+				["listGashaInfoDto"] = new JArray(Gacha["series"].Where(s => IsOpenNow(s) && !((bool?)s["tutorial"] == true && tutorialDone)).Select(s => s.DeepClone())),
 				["listGashaViewDto"] = Gacha["views"].DeepClone(),
 			};
 		}
@@ -39,7 +30,7 @@ namespace GameServer
 		JToken GachaRotate(JObject request)
 		{
 			int gdid = (int?)request["gdid"] ?? 0;
-			JToken series = Gacha["series"].Where(IsOpen).FirstOrDefault(s => s["listGashaDrawInfoDto"].Any(d => (int)d["gdid"] == gdid));
+			JToken series = Gacha["series"].Where(IsOpenNow).FirstOrDefault(s => s["listGashaDrawInfoDto"].Any(d => (int)d["gdid"] == gdid));
 			if (series == null)
 			{
 				return Error(401, "このガシャは開催されていません");

@@ -117,16 +117,6 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>A row is open when its startTime has come and its endTime (if any) has not.</summary>
-		static bool IsOpenNow(JToken row)
-		{
-			DateTime now = DateTime.Now;
-			string start = (string)row["startTime"];
-			string end = (string)row["endTime"];
-			return (string.IsNullOrEmpty(start) || DateTime.Parse(start, CultureInfo.InvariantCulture) <= now)
-				&& (string.IsNullOrEmpty(end) || now < DateTime.Parse(end, CultureInfo.InvariantCulture));
-		}
-
 		/// <summary>The banners open now, in listOrder.</summary>
 		[Route("home/banner")]
 		JToken HomeBanner(JObject request)

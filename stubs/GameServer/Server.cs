@@ -3,6 +3,7 @@
 // partial file (<Area>Routes.cs) as [Route("path")] JToken Name(JObject request) methods.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -85,6 +86,84 @@ namespace GameServer
         protected JToken Error(int code, string message)
         {
             return new JObject { ["errorCode"] = code, ["errorMessage"] = message };
+        }
+
+        // Helpers the area files share.
+
+        JObject Player { get { return (JObject)State["player"]; } }
+
+        /// <summary>The row of the master table whose key holds value.</summary>
+        JObject MasterRow(string table, string key, JToken value)
+        {
+            return State["master"][table].Cast<JObject>().FirstOrDefault(row => JToken.DeepEquals(row[key], value));
+        }
+
+        /// <summary>A row is open when its startTime has come and its endTime (if any) has not.</summary>
+        static bool IsOpenNow(JToken row)
+        {
+            DateTime now = DateTime.Now;
+            string start = (string)row["startTime"];
+            string end = (string)row["endTime"];
+            return (string.IsNullOrEmpty(start) || DateTime.Parse(start, CultureInfo.InvariantCulture) <= now)
+                && (string.IsNullOrEmpty(end) || now < DateTime.Parse(end, CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>How many gems, paid gems or items (type, id) the player has.</summary>
+        int Owned(string type, long id)
+        {
+            switch (type)
+            {
+                case "GEM": return (int)Player["gemQuantity"];
+                case "PGEM": return (int)Player["payGemQuantity"];
+                case "ITEM": return (int?)PlayerItem(id, false)?["quantity"] ?? 0;
+                default: return 0;
+            }
+        }
+
+        /// <summary>Adds (or with a negative count takes) gems, paid gems, items, cards or legendia.</summary>
+        void Give(string type, long id, int count)
+        {
+            switch (type)
+            {
+                case "GEM":
+                    // Free gems are spent first; paid ones only when the free ones run out.
+                    int free = (int)Player["gemQuantity"] - (int)Player["payGemQuantity"];
+                    if (count < 0 && -count > free)
+                    {
+                        Player["payGemQuantity"] = (int)Player["payGemQuantity"] + count + free;
+                    }
+                    Player["gemQuantity"] = (int)Player["gemQuantity"] + count;
+                    break;
+                case "PGEM":
+                    Player["payGemQuantity"] = (int)Player["payGemQuantity"] + count;
+                    Player["gemQuantity"] = (int)Player["gemQuantity"] + count;
+                    break;
+                case "ITEM":
+                    JObject item = PlayerItem(id, true);
+                    item["quantity"] = (int)item["quantity"] + count;
+                    break;
+                case "CARD":
+                    for (int i = 0; i < count; ++i)
+                    {
+                        AddCard(id);
+                    }
+                    break;
+                case "LGD":
+                    AddLegendia(id);
+                    break;
+            }
+        }
+
+        JObject PlayerItem(long iid, bool create)
+        {
+            JArray items = (JArray)Player["items"];
+            JObject item = items.Cast<JObject>().FirstOrDefault(i => (long)i["iid"] == iid);
+            if (item == null && create)
+            {
+                item = new JObject { ["iid"] = iid, ["quantity"] = 0 };
+                items.Add(item);
+            }
+            return item;
         }
 
         void Loop(object l)

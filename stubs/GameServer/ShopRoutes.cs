@@ -15,7 +15,6 @@ namespace GameServer
 		const int ChargeLimitUnder20 = 10000;
 
 		JObject Shop { get { return (JObject)State["shop"]; } }
-		JObject Player { get { return (JObject)State["player"]; } }
 
 		/// <summary>The normal shops, or with eventId the one event shop.</summary>
 		[Route("shop/get")]
@@ -92,63 +91,6 @@ namespace GameServer
 				goods["remainingGoods"] = (int)goods["remainingGoods"] - quantity;
 			}
 			return new JObject { ["message"] = "「" + goods["name"] + "」を" + quantity + "個購入しました" };
-		}
-
-		int Owned(string type, long id)
-		{
-			switch (type)
-			{
-				case "GEM": return (int)Player["gemQuantity"];
-				case "PGEM": return (int)Player["payGemQuantity"];
-				case "ITEM": return (int?)PlayerItem(id, false)?["quantity"] ?? 0;
-				default: return 0;
-			}
-		}
-
-		/// <summary>Adds (or with a negative count takes) gems, paid gems, items, cards or legendia.</summary>
-		void Give(string type, long id, int count)
-		{
-			switch (type)
-			{
-				case "GEM":
-					// Free gems are spent first; paid ones only when the free ones run out.
-					int free = (int)Player["gemQuantity"] - (int)Player["payGemQuantity"];
-					if (count < 0 && -count > free)
-					{
-						Player["payGemQuantity"] = (int)Player["payGemQuantity"] + count + free;
-					}
-					Player["gemQuantity"] = (int)Player["gemQuantity"] + count;
-					break;
-				case "PGEM":
-					Player["payGemQuantity"] = (int)Player["payGemQuantity"] + count;
-					Player["gemQuantity"] = (int)Player["gemQuantity"] + count;
-					break;
-				case "ITEM":
-					JObject item = PlayerItem(id, true);
-					item["quantity"] = (int)item["quantity"] + count;
-					break;
-				case "CARD":
-					for (int i = 0; i < count; ++i)
-					{
-						AddCard(id);
-					}
-					break;
-				case "LGD":
-					AddLegendia(id);
-					break;
-			}
-		}
-
-		JObject PlayerItem(long iid, bool create)
-		{
-			JArray items = (JArray)Player["items"];
-			JObject item = items.Cast<JObject>().FirstOrDefault(i => (long)i["iid"] == iid);
-			if (item == null && create)
-			{
-				item = new JObject { ["iid"] = iid, ["quantity"] = 0 };
-				items.Add(item);
-			}
-			return item;
 		}
 
 		/// <summary>Stores the birthday ("yyyy/M/d").</summary>
