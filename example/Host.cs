@@ -119,6 +119,9 @@ namespace Example
 			Button button = go.GetComponent<Button>();
 			var down = go.GetComponents<IPointerDownHandler>();
 			var up = go.GetComponents<IPointerUpHandler>();
+			if (!go.activeInHierarchy) {
+				return "error: " + path + " is not shown";
+			}
 			if (button != null && !button.interactable || button == null && down.Length + up.Length == 0) {
 				return "error: " + path + (button != null ? " is not interactable" : " has no button");
 			}
@@ -208,7 +211,7 @@ namespace Example
 			return found;
 		}
 
-		/// <summary>The screen: the open scene's and the overlays' active objects with texts, sprites and buttons; what plays, the web page, asked URLs.</summary>
+		/// <summary>The screen: the open scene's and the overlays' active objects with texts, sprites and buttons; what plays, the web page, asked URLs, tracked ad events.</summary>
 		public static string Show()
 		{
 			var text = new StringBuilder("scene: " + LabelAttribute.GetLabel(Galmeza.SceneManager.CurrentSceneId) + "\n");
@@ -222,9 +225,6 @@ namespace Example
 			if (SystemDialog.IsOpen) {
 				text.AppendLine("dialog open");
 			}
-			if (TutorialManager.Current != null) {
-				text.AppendLine("tutorial: " + TutorialManager.Current);
-			}
 			text.AppendLine("sound: sheets [" + string.Join(", ", CriAtom.CueSheetsLoaded) + "] bgm " + (CriAtom.CurrentBgm ?? "-") + " se [" + string.Join(", ", CriAtom.PlayedSe)
 				+ "] volumes [" + string.Join(", ", CriAtom.CategoryVolumes.Select(v => v.Key + "=" + v.Value.ToString(CultureInfo.InvariantCulture))) + "]");
 			text.AppendLine("frame rate: " + Application.targetFrameRate);
@@ -232,6 +232,7 @@ namespace Example
 				text.AppendLine("web page: " + view.Url + (view.Visible ? " (visible)" : " (hidden)"));
 			}
 			Application.OpenedUrls.ForEach(url => text.AppendLine("opened url: " + url));
+			com.adjust.sdk.Adjust.TrackedEvents.ForEach(e => text.AppendLine("ad event: " + e.eventToken + " " + e.revenue?.ToString(CultureInfo.InvariantCulture) + " " + e.currency));
 			return text.ToString().TrimEnd();
 		}
 

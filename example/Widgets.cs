@@ -50,12 +50,17 @@ namespace Example
 			Host.Settle();
 			ChapterButtonData[] buttons = parent.GetComponentsInChildren<ChapterButtonData>();
 			report.Add(buttons.Length + " chapters " + string.Join(",", buttons.Select(b => b.GetChapterId() + "/deck " + b.GetDeckId())) + ", no data " + template.GetChapterId());
-			buttons[0].GetComponent<Button>().onClick.Invoke();
+			if (buttons.Length > 0) {
+				buttons[0].GetComponent<Button>().onClick.Invoke();
+			}
 		}
 
 		static void Stages(GameObject parent)
 		{
-			List<MStage> stages = MasterDataStage.GetAllData().FindAll(s => s.chapterId == WarsManager.EventList[0].chapterId);
+			List<MStage> stages = MasterDataStage.GetAllData().FindAll(s => WarsManager.EventList.Take(1).Any(e => e.chapterId == s.chapterId));
+			if (stages.Count == 0) {
+				return;
+			}
 			ServerData.RequestAddData("stageid_" + stages.Last().stageId, stages.Last().stageId);
 			foreach (MStage stage in stages) {
 				StageButtonData button = Wiring.Add<StageButtonData>(parent, "StageButton_" + stage.stageId);
@@ -81,7 +86,10 @@ namespace Example
 			manager.Load();
 			manager.Initialize();
 			Host.Settle();
-			parent.GetComponentInChildren<LegendiaIcon>().GetComponent<Button>().onClick.Invoke();
+			LegendiaIcon icon = parent.GetComponentInChildren<LegendiaIcon>();
+			if (icon != null) {
+				icon.GetComponent<Button>().onClick.Invoke();
+			}
 		}
 
 		// The player's cards against the other passive cards, the first enemy at hp 0.

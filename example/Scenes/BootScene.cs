@@ -21,7 +21,11 @@ namespace Example
 			scaler.referenceResolution = new Vector2(1136, 640);
 
 			Wiring.Add<LayerManager>(root, "LayerManager");
-			Wiring.Add<TutorialUi>(root, "TutorialUi");
+			TutorialUi tutorial = Wiring.Add<TutorialUi>(root, "TutorialUi");
+			GameObject window = tutorial.transform.Find("Window").gameObject;
+			tutorial.transform.Find("StepText").SetParent(window.transform, false);
+			window.AddComponent<Button>().onClick.AddListener(tutorial.OnClickWindow);
+			window.SetActive(false);
 
 			WebViewManager webViewManager = Wiring.Add<WebViewManager>(root, "WebViewManager");
 			InformationWebView webView = webViewManager.GetComponentInChildren<InformationWebView>(true);

@@ -33,7 +33,6 @@ namespace Galmeza
         static Settings settings;
         static string host;
         static Runner runner;
-        static int serverIndex = -1;
 
         /// <summary>Settings/settings.json, read once.</summary>
         internal static Settings Current
@@ -42,23 +41,21 @@ namespace Galmeza
         }
 
         /// <summary>
-        /// The selected environment; held here too and saved again after PlayerPrefs were emptied
-        /// (the Debug screen's account reset), so the choice outlives it.
+        /// The selected environment, kept in a file beside PlayerPrefs so that the Debug screen's account
+        /// reset and data delete, which empty PlayerPrefs, keep the choice.
         /// </summary>
         static BuildEnvironment Server
         {
             get
             {
-                if (serverIndex < 0)
-                {
-                    serverIndex = Data.Load(Data.Key.SERVER_INDEX, (int)BuildEnvironment.LocalNetwork);
-                }
-                else if (!PlayerPrefs.HasKey(Data.Key.SERVER_INDEX.ToString()))
-                {
-                    Data.Save(Data.Key.SERVER_INDEX, serverIndex);
-                }
-                return (BuildEnvironment)serverIndex;
+                int index;
+                return File.Exists(ServerIndexFile) && int.TryParse(File.ReadAllText(ServerIndexFile), out index) ? (BuildEnvironment)index : BuildEnvironment.LocalNetwork;
             }
+        }
+
+        static string ServerIndexFile
+        {
+            get { return Path.Combine(Application.persistentDataPath, "server_index"); }
         }
 
         public static string InitApiServerName
@@ -73,8 +70,8 @@ namespace Galmeza
 
         public static void SetServerIndex(int index)
         {
-            serverIndex = index;
-            Data.Save(Data.Key.SERVER_INDEX, index);
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(ServerIndexFile, index.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>

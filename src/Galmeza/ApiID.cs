@@ -120,8 +120,6 @@ namespace Galmeza
         PlayerHeroPower,
         [Label("player/vstar"), RequestMethod(RequestMethod.Get)]
         PlayerVStar,
-        [Label("player/login"), RequestMethod(RequestMethod.Post)]
-        PlayerLogin,
         [Label("mission/show"), RequestMethod(RequestMethod.Get)]
         MissionShow,
         [Label("home/banner"), RequestMethod(RequestMethod.Get)]

@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Galmeza
 {
     /// <summary>
-    /// The start component of the boot scene: reads the server's master version, loads master data
-    /// when MASTER_VERSION differs, then the player's key/values and state, then opens FirstScene.
+    /// The start component of the boot scene: applies the saved settings, reads the server's master
+    /// version, loads master data when MASTER_VERSION differs, creates the account when there is none
+    /// (UID -1), then loads the player's key/values and state, then opens FirstScene.
     /// </summary>
     public class Boot : MonoBehaviour
     {
@@ -35,6 +36,7 @@ namespace Galmeza
 
         void Start()
         {
+            OptionMenu.ApplySavedSettings();
             StartCoroutine(Load());
         }
 
@@ -58,6 +60,14 @@ namespace Galmeza
 
             yield return Run((pack) =>
             {
+                if (Data.Load(Data.Key.UID, -1) == -1)
+                {
+                    Api.AddReqeustQueueData<PlayerManager.PlayerForm>(pack, new PlayerManager.Request(ApiID.NoauthUserCreate), (form) =>
+                    {
+                        Data.Save(Data.Key.UID, form.userInfo.uid);
+                        Data.Save(Data.Key.UUID, form.userInfo.uuid);
+                    });
+                }
                 ServerData.Load(pack);
                 PlayerManager.LoadUserInfo(pack);
                 PlayerManager.LoadUserItem(pack);

@@ -16,7 +16,6 @@ namespace Galmeza
             RESTART_STATE,
             UID,
             UUID,
-            SERVER_INDEX,
             MASTER_DATA,
             CONFIG,
             PUSH_NOTIFICATION,

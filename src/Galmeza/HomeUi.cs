@@ -47,11 +47,6 @@ namespace Galmeza
         public event Action OnClickMyCollectionEvent;
         public event Action OnClickOptionEvent;
 
-        void Awake()
-        {
-            OptionMenu.ApplySavedSettings();
-        }
-
         /// <summary>Shows what HomeManager loaded; the banner images are loaded already.</summary>
         public IEnumerator Initialize()
         {

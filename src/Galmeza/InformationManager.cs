@@ -55,6 +55,7 @@ namespace Galmeza
 		void ShowFinishInformation()
 		{
 			informationDialog.CloseDialog();
+			SceneChangeManager.SceneChange( SceneID.Information, SceneChangeManager.InformationReturnPage );
 		}
 
 		private void Update()

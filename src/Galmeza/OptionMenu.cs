@@ -34,7 +34,7 @@ namespace Galmeza
         public event Action OnClickSavingModeEvent;
         public event Action OnClickCloseEvent;
 
-        /// <summary>Applies the saved volumes and power saving (home does it when it is built).</summary>
+        /// <summary>Applies the saved volumes and power saving (the start does it once).</summary>
         public static void ApplySavedSettings()
         {
             SoundSettingDialog.Apply(SoundSettingDialog.LoadConfig());

@@ -108,7 +108,7 @@ namespace Galmeza
         /// <summary>The day's login: the server gives the day's bonuses once a day and answers them with the gems and items after them.</summary>
         public static void loginRequest(RequestQueuePack pack)
         {
-            Add(pack, ApiID.PlayerLogin, form =>
+            Add(pack, ApiID.NoauthLogin, form =>
             {
                 LoginBonuses = form.listLoginBonus;
                 UserInfo = form.userInfo;

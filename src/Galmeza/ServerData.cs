@@ -63,5 +63,11 @@ namespace Galmeza
             Api.AddReqeustQueueData<ServerDataForm>(pack, new SaveDto { key = key, value = token }, null);
             Api.StartReqeustQueuePack(pack);
         }
+
+        /// <summary>Adds the sending of value under key to pack; it is stored here once the server has it.</summary>
+        public static void RequestAddData(RequestQueuePack pack, string key, JToken value)
+        {
+            Api.AddReqeustQueueData<ServerDataForm>(pack, new SaveDto { key = key, value = value }, (form) => values[key] = form.serverData[key]);
+        }
     }
 }

@@ -33,13 +33,14 @@ namespace Galmeza
 
         public static HashSet<TutorialType> flags = new HashSet<TutorialType>();
 
-        /// <summary>The step last shown, for the tutorial overlay; null when none.</summary>
+        /// <summary>The step the tutorial overlay shows; null when none.</summary>
         public static TutorialType? Current;
 
         public static void SetTutorial(TutorialType type)
         {
             flags.Add(type);
             Current = type;
+            TutorialUi.Show(type);
         }
 
         /// <summary>
@@ -74,13 +75,13 @@ namespace Galmeza
             return AssetBundleUtility.GetAssetBundlePath(AssetBundleType.tutorial, "tutorial_" + index);
         }
 
-        /// <summary>The tutorial draw ends the gacha step of the story.</summary>
+        /// <summary>The tutorial draw ends the gacha step of the story: its save goes in the draw's pack.</summary>
         public static void TutorialStartGashaEnd(RequestQueuePack pack)
         {
             var key = "Tutorial" + TutorialProgress.Gasha;
             if (!ServerData.Get<bool>(key, false))
             {
-                ServerData.RequestAddData(key, true);
+                ServerData.RequestAddData(pack, key, true);
             }
         }
     }

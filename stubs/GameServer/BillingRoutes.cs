@@ -23,11 +23,11 @@ namespace GameServer
 			}
 			catch (Exception e) when (e is FormatException || e is JsonException)
 			{
-				return Error(1, "レシートが読めません");
+				return Error(601, "レシートが読めません");
 			}
 			if ((string)receipt["productId"] != productId || (string)receipt["transactionId"] != transactionId || string.IsNullOrEmpty(transactionId))
 			{
-				return Error(1, "レシートが購入と合いません");
+				return Error(602, "レシートが購入と合いません");
 			}
 			if (State["purchases"] == null)
 			{
@@ -41,7 +41,7 @@ namespace GameServer
 			JObject product = MasterRow("billing", "platformProductId", productId);
 			if (product == null)
 			{
-				return Error(1, "商品が見つかりません");
+				return Error(603, "商品が見つかりません");
 			}
 			int gem = (int?)product["gem"] ?? 0;
 			Give("PGEM", 0, gem);

@@ -2,6 +2,7 @@
 // view banners, and the draw, which takes the cost and gives cards picked at random from the series'
 // line-up. Reads data.json's "gacha" and changes the player's gems, items and cards while the server runs.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -13,24 +14,29 @@ namespace GameServer
 
 		JObject Gacha { get { return (JObject)State["gacha"]; } }
 
-		/// <summary>The open series; a "tutorial" series is listed only until the player's gacha tutorial is done.</summary>
+		/// <summary>The open series; a "tutorial" series is offered only until the player's gacha tutorial is done.</summary>
+		IEnumerable<JToken> OfferedSeries()
+		{
+			bool tutorialDone = (bool?)ServerDataState["TutorialGasha"] ?? false;
+			return Gacha["series"].Where(s => IsOpenNow(s) && !((bool?)s["tutorial"] == true && tutorialDone));
+		}
+
 		[Route("gacha/get/list")]
 		JToken GachaGetList(JObject request)
 		{
-			bool tutorialDone = (bool?)ServerDataState["TutorialGasha"] ?? false;
 			return new JObject
 			{
-				["listGashaInfoDto"] = new JArray(Gacha["series"].Where(s => IsOpenNow(s) && !((bool?)s["tutorial"] == true && tutorialDone)).Select(s => s.DeepClone())),
+				["listGashaInfoDto"] = new JArray(OfferedSeries().Select(s => s.DeepClone())),
 				["listGashaViewDto"] = Gacha["views"].DeepClone(),
 			};
 		}
 
-		/// <summary>Draws the entry gdid of an open series: takes its cost and gives drawableQuantity random line-up cards.</summary>
+		/// <summary>Draws the entry gdid of an offered series: takes its cost and gives drawableQuantity random line-up cards.</summary>
 		[Route("gacha/rotate")]
 		JToken GachaRotate(JObject request)
 		{
 			int gdid = (int?)request["gdid"] ?? 0;
-			JToken series = Gacha["series"].Where(IsOpenNow).FirstOrDefault(s => s["listGashaDrawInfoDto"].Any(d => (int)d["gdid"] == gdid));
+			JToken series = OfferedSeries().FirstOrDefault(s => s["listGashaDrawInfoDto"].Any(d => (int)d["gdid"] == gdid));
 			if (series == null)
 			{
 				return Error(401, "このガシャは開催されていません");

@@ -1,7 +1,7 @@
-// Stand-in for the game server's player, home and notice endpoints: the player's info, gems, items,
-// hero power and V stars, the daily login bonus, the present box, friend requests and missions as home
-// counts them, the home banners and the notices. Reads data.json's "player", "home" and "information"
-// and changes them while the server runs (the login gives the day's bonus once a day).
+// Stand-in for the game server's player, home and notice endpoints: a new account, the player's info,
+// gems, items, hero power and V stars, the daily login bonus, the present box, friend requests and
+// missions as home counts them, the home banners and the notices. Reads data.json's "player", "home"
+// and "information" and changes them while the server runs (the login gives the day's bonus once a day).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -13,6 +13,10 @@ namespace GameServer
 	{
 		JObject Home { get { return (JObject)State["home"]; } }
 
+		/// <summary>The state as the server started: the starting player each new account begins as.</summary>
+		JObject start;
+		int lastUid;
+
 		JObject UserInfoJson()
 		{
 			return new JObject
@@ -21,8 +25,6 @@ namespace GameServer
 				["uuid"] = Player["uuid"],
 				["name"] = Player["name"],
 				["level"] = Player["level"],
-				["exp"] = Player["exp"],
-				["stamina"] = Player["stamina"],
 				["gemQuantity"] = Player["gemQuantity"],
 			};
 		}
@@ -30,6 +32,16 @@ namespace GameServer
 		JObject UserGemJson()
 		{
 			return new JObject { ["gemQuantity"] = Player["gemQuantity"], ["payGemQuantity"] = Player["payGemQuantity"] };
+		}
+
+		/// <summary>A new account: the starting player under the next uid and a new uuid. One player at a time, so the state starts over.</summary>
+		[Route("noauth/user_create")]
+		JToken NoauthUserCreate(JObject request)
+		{
+			State = (JObject)start.DeepClone();
+			Player["uid"] = ++lastUid;
+			Player["uuid"] = Guid.NewGuid().ToString();
+			return new JObject { ["userInfo"] = UserInfoJson() };
 		}
 
 		[Route("user/load")]
@@ -65,8 +77,8 @@ namespace GameServer
 		/// The first login of a day counts one more login day and gives every bonus of that day
 		/// (the table repeats after its last day); later logins that day give nothing.
 		/// </summary>
-		[Route("player/login")]
-		JToken PlayerLogin(JObject request)
+		[Route("noauth/login")]
+		JToken NoauthLogin(JObject request)
 		{
 			JObject login = (JObject)Home["login"];
 			string today = DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);

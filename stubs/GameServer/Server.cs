@@ -68,6 +68,8 @@ namespace GameServer
                 probe.Stop();
             }
             this.port = port;
+            start = (JObject)State.DeepClone();
+            lastUid = (int)Player["uid"];
             listener = new HttpListener();
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -185,15 +187,10 @@ namespace GameServer
         {
             HttpListenerRequest req = context.Request;
             string path = req.Url.AbsolutePath.Trim('/');
-            string page = path.StartsWith("web/") ? (string)State["web"]?[path.Substring(4)] : null;
             int status = 200;
             JToken answer;
             MethodInfo route;
-            if (page != null)
-            {
-                answer = null;
-            }
-            else if (!routes.TryGetValue(path, out route))
+            if (!routes.TryGetValue(path, out route))
             {
                 status = 404;
                 answer = Error(404, "no such path: " + path);
@@ -205,9 +202,7 @@ namespace GameServer
                     JObject request = ReadRequest(req);
                     lock (State)
                     {
-                        // "maintenance": a message there closes every route, as a server in maintenance does.
-                        string maintenance = (string)State["maintenance"];
-                        answer = string.IsNullOrEmpty(maintenance) ? (JToken)route.Invoke(this, new object[] { request }) : Error(15, maintenance);
+                        answer = (JToken)route.Invoke(this, new object[] { request });
                     }
                 }
                 catch (Exception e)
@@ -218,9 +213,9 @@ namespace GameServer
                 }
             }
             if (Log) Console.WriteLine(req.HttpMethod + " /" + path + " " + status);
-            byte[] bytes = Encoding.UTF8.GetBytes(page ?? (answer ?? new JObject()).ToString(Formatting.None));
+            byte[] bytes = Encoding.UTF8.GetBytes((answer ?? new JObject()).ToString(Formatting.None));
             context.Response.StatusCode = status;
-            context.Response.ContentType = (page != null ? "text/html" : "application/json") + "; charset=utf-8";
+            context.Response.ContentType = "application/json; charset=utf-8";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }

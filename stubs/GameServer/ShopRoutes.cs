@@ -68,18 +68,18 @@ namespace GameServer
 				.FirstOrDefault(g => (int)g["shopId"] == shopId);
 			if (goods == null)
 			{
-				return Error(1, "商品が見つかりません");
+				return Error(501, "商品が見つかりません");
 			}
 			if (goods["limited"] != null && (int)goods["remainingGoods"] < quantity)
 			{
-				return Error(1, "売り切れました");
+				return Error(502, "売り切れました");
 			}
 			JToken value = goods["value"];
 			string valueType = (string)value["type"];
 			int price = (int)value["quantity"] * quantity;
 			if (Owned(valueType, (long)value["id"]) < price)
 			{
-				return Error(1, "所持数が足りません");
+				return Error(503, "所持数が足りません");
 			}
 			Give(valueType, (long)value["id"], -price);
 			foreach (JToken item in goods["goods"])
@@ -100,7 +100,7 @@ namespace GameServer
 			DateTime birthday;
 			if (!TryParseBirthday((string)request["birthday"], out birthday) || birthday > DateTime.Today)
 			{
-				return Error(1, "生年月日が正しくありません");
+				return Error(504, "生年月日が正しくありません");
 			}
 			Player["birthday"] = birthday.ToString("yyyy/M/d", CultureInfo.InvariantCulture);
 			return new JObject { ["birthday"] = Player["birthday"] };
@@ -113,7 +113,7 @@ namespace GameServer
 			DateTime birthday;
 			if (!TryParseBirthday((string)Player["birthday"], out birthday))
 			{
-				return Error(1, "生年月日が登録されていません");
+				return Error(505, "生年月日が登録されていません");
 			}
 			DateTime today = DateTime.Today;
 			int age = today.Year - birthday.Year - (today < birthday.AddYears(today.Year - birthday.Year) ? 1 : 0);

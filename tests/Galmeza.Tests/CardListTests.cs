@@ -151,11 +151,11 @@ namespace Galmeza.Tests
 			TutorialManager.ResetFlags();
 			TutorialManager.flags.Add(TutorialManager.TutorialType.TutorialDeckEdit2);
 			game.Run("jump CardListSelect");
-			Assert.Contains("tutorial: TutorialDeckEdit3", game.Run("show"));
+			Assert.Contains("StepText: \"TutorialDeckEdit3\"", game.Run("show"));
 			game.Run("tap " + List + "102");
-			Assert.Contains("tutorial: TutorialDeckEdit4", game.Run("show"));
+			Assert.Contains("StepText: \"TutorialDeckEdit4\"", game.Run("show"));
 			game.Run("tap Boot/SystemDialog/OkButton");
-			Assert.Contains("tutorial: TutorialDeckEdit6", game.Run("show"));
+			Assert.Contains("StepText: \"TutorialDeckEdit6\"", game.Run("show"));
 			game.Run("tap CardListSelect/CardListSelectUi/AddDeckButton");
 			Assert.Contains(TutorialManager.TutorialType.TutorialDeckEdit7, TutorialManager.flags);
 
@@ -163,7 +163,7 @@ namespace Galmeza.Tests
 			TutorialManager.flags.Add(TutorialManager.TutorialType.TutorialDeckEdit2);
 			game.Run("jump CardListSelect");
 			game.Run("tap " + List + "107");
-			Assert.Contains("tutorial: TutorialDeckEdit6", game.Run("show"));
+			Assert.Contains("StepText: \"TutorialDeckEdit6\"", game.Run("show"));
 			TutorialManager.ResetFlags();
 		}
 	}

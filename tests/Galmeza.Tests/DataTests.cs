@@ -32,19 +32,16 @@ namespace Galmeza.Tests
 		public void ServerErrorCodeShowsDialogAndStopsThePack()
 		{
 			using var game = Game.Start();
-			game.Server.State["maintenance"] = "ただいまメンテナンス中です";
 			var calls = new List<string>();
 			var pack = Api.CreateReqeustQueuePack(() => calls.Add("complete"), () => calls.Add("error"));
+			Api.AddReqeustQueueData<GashaForm>(pack, new DrawGashaDto { gdid = 21 }, f => calls.Add("draw"));
 			Api.AddReqeustQueueData<ServerData.ServerDataForm>(pack, Save("m", 1), f => calls.Add("save"));
-			Api.AddReqeustQueueData<ServerData.ServerDataForm>(pack, new ServerData.LoadDto(), f => calls.Add("load"));
 			Api.StartReqeustQueuePack(pack);
 			Host.Settle();
 
 			Assert.Equal(new[] { "error" }, calls);
 			Assert.True(SystemDialog.IsOpen);
-			string screen = game.Run("show");
-			Assert.Contains(EError.E0015_Maintenance.ToString(), screen);
-			Assert.Contains("ただいまメンテナンス中です", screen);
+			Assert.Contains("このガシャは開催されていません", game.Run("show"));
 			Assert.Null(game.Server.State["serverData"]["m"]);
 		}
 

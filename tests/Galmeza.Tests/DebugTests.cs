@@ -1,6 +1,6 @@
 using System.IO;
 using System.Linq;
-using com.adjust.sdk;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Galmeza.Tests
@@ -14,17 +14,32 @@ namespace Galmeza.Tests
 		{
 			using var game = Game.Start("Debug");
 			string screen = game.Run("show");
-			Assert.Contains("ServerText: \"" + Api.InitApiServerName + "\"\n    UidText: \"-1\"\n    UuidText: \"\"", screen);
+			Assert.Contains("ServerText: \"LocalNetwork\"\n    UidText: \"2\"\n    UuidText: \"" + game.Server.State["player"]["uuid"] + "\"", screen);
 			Assert.Matches("IdfaText: \"[0-9a-f-]{36}\"", screen);
 			Assert.Contains("AppVersionText: \"" + UniVersionManager.GetVersion() + "\"\n    ResourceTypeText: \"Version(1.0.0)\"", screen);
 			Assert.Contains("gui: canvas : width:1136 height:640", screen);
 		}
 
 		[Fact]
+		public void TheStartCreatesTheAccountOnceAndAgainAfterTheAccountReset()
+		{
+			using var game = Game.Start("Debug");
+			game.Restart("Debug");
+			Assert.Contains("UidText: \"2\"", game.Run("show"));
+			Assert.Equal(2, PlayerManager.UserInfo.uid);
+
+			PlayerManager.IsFirstInformation = true;
+			game.Run("tap " + Screen + "AccountResetButton");
+			Assert.Contains("UidText: \"-1\"\n    UuidText: \"\"", game.Run("show"));
+			Assert.False(PlayerManager.IsFirstInformation);
+			game.Restart("Debug");
+			Assert.Contains("UidText: \"3\"", game.Run("show"));
+		}
+
+		[Fact]
 		public void ServerButtonSelectsTheServerResetsTheAccountAndReloadsMasterNextStart()
 		{
 			using var game = Game.Start("Debug");
-			Data.Save(Data.Key.UID, 7);
 			game.Run("tap " + Screen + "Server3Button");
 			Assert.Contains("ServerText: \"Development\"\n    UidText: \"-1\"", game.Run("show"));
 			Assert.Equal(0, Data.Load(Data.Key.MASTER_VERSION, -1));
@@ -33,17 +48,9 @@ namespace Galmeza.Tests
 			game.Restart("Debug");
 			Assert.Contains("ServerText: \"Development\"", game.Run("show"));
 			Assert.Equal((int)game.Server.State["masterVersion"], Data.Load(Data.Key.MASTER_VERSION, 0));
-		}
-
-		[Fact]
-		public void AccountResetClearsTheAccount()
-		{
-			using var game = Game.Start("Debug");
-			Data.Save(Data.Key.UUID, "abc");
-			PlayerManager.IsFirstInformation = true;
-			game.Run("tap " + Screen + "AccountResetButton");
-			Assert.Contains("UuidText: \"\"", game.Run("show"));
-			Assert.False(PlayerManager.IsFirstInformation);
+			game.Run("tap " + Screen + "DataDeleteButton");
+			game.Restart("Debug");
+			Assert.Contains("ServerText: \"Development\"", game.Run("show"));
 		}
 
 		[Fact]
@@ -66,7 +73,6 @@ namespace Galmeza.Tests
 			game.Run("tap " + Screen + "CpkDeleteButton");
 			Assert.Equal(new[] { "list.txt" }, Directory.GetFiles(CriFsManager.CacheFolder).Select(Path.GetFileName));
 
-			Data.Save(Data.Key.UID, 7);
 			game.Run("tap " + Screen + "DataDeleteButton");
 			Assert.Equal(-1, Data.Load(Data.Key.UID, -1));
 		}
@@ -85,10 +91,9 @@ namespace Galmeza.Tests
 			using var game = Game.Start("Debug");
 			game.Run("tap " + Screen + "AdjustTest1Button");
 			game.Run("tap " + Screen + "AdjustTest2Button");
-			Assert.Empty(Adjust.TrackedEvents);
+			Assert.DoesNotContain("ad event", game.Run("show"));
 			game.Run("tap " + Screen + "AdjustTest3Button");
-			AdjustEvent sent = Adjust.TrackedEvents.Single();
-			Assert.Equal((100.0, "JPY"), (sent.revenue.Value, sent.currency));
+			Assert.Single(Regex.Matches(game.Run("show"), "ad event: ATRKEY_PLACEHOLDER 100 JPY"));
 		}
 	}
 }

@@ -187,7 +187,7 @@ namespace Galmeza.Tests
 				string[] parts = page.Split(' ');
 				game.Run("tap " + Ui + parts[0]);
 				game.Run("wait 2");
-				Assert.Matches("web page: http://127.0.0.1:\\d+/web/" + parts[1] + "\\?uid=1.* \\(visible\\)", game.Run("show"));
+				Assert.Matches("web page: http://127.0.0.1:\\d+/web/" + parts[1] + "\\?uid=2.* \\(visible\\)", game.Run("show"));
 				game.Run(parts[0] == "CardListButton" ? "key escape" : "tap " + Ui + "CloseButton");
 				game.Run("wait 2");
 				Assert.Contains("(hidden)", game.Run("show"));
@@ -224,9 +224,12 @@ namespace Galmeza.Tests
 			screen = game.Run("show");
 			Assert.DoesNotContain("CloseButton", screen);
 			Assert.DoesNotContain("MultiGashaButton", screen);
-			Assert.Contains("tutorial: TutorialGashaStart", screen);
+			Assert.Contains("StepText: \"TutorialGashaStart\"", screen);
 			Assert.Contains("CostCount: \"0\"", Draw(game, Ui + "SingleGashaButton", 1));
 			Assert.True((bool)game.Server.State["serverData"]["TutorialGasha"]);
+			game.Run("tap Gasha/ResultDialog/SingleGashaButton");
+			game.Run("tap Gasha/ConfirmDialog/OkButton");
+			Assert.Contains("このガシャは開催されていません", game.Run("show"));
 		}
 	}
 }

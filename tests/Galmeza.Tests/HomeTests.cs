@@ -53,7 +53,7 @@ namespace Galmeza.Tests
 			Assert.Contains("OptionMenu", game.Run("show"));
 			game.Run("tap Home/OptionMenu/TosButton");
 			game.Run("wait 3");
-			Assert.Matches("web page: http://127.0.0.1:\\d+/web/Tos.html\\?uid=1&uuid=5b1f.* \\(visible\\)", game.Run("show"));
+			Assert.Matches("web page: http://127.0.0.1:\\d+/web/Tos.html\\?uid=2&uuid=" + game.Server.State["player"]["uuid"] + " \\(visible\\)", game.Run("show"));
 			game.Run("key escape");
 			game.Run("wait 3");
 			game.Run("tap Home/OptionMenu/ReferenceButton");
@@ -81,14 +81,16 @@ namespace Galmeza.Tests
 			string screen = game.Run("show");
 			Assert.Contains("PayGemText: \"0\"", screen);
 			Assert.Contains("FreeGemText: \"550\"", screen);
-			Assert.Contains("UuidText: \"5b1f3c2e-8a4d-4e6f-9c1b-2d3e4f5a6b7c\"", screen);
+			Assert.Contains("UuidText: \"" + game.Server.State["player"]["uuid"] + "\"", screen);
 			Assert.Contains("BgmVolumeText: \"50%\"", screen);
 			Assert.Contains("/web/Help.html", screen);
 			Assert.Equal("OFF", GrowthPush.GetInstance().Tags["PushNotification"]);
 
-			game.Restart("Home");
-			Assert.Equal(0.5f, CriAtom.CategoryVolumes["BGM"]);
-			Assert.Equal(30, Application.targetFrameRate);
+			game.Restart("Gasha");
+			screen = game.Run("show");
+			Assert.Contains("volumes [Master=1, BGM=0.5,", screen);
+			Assert.Contains("frame rate: 30", screen);
+			game.Run("jump Home");
 			game.Run("tap Home/HomeUi/OptionButton");
 			game.Run("tap Home/OptionMenu/ImageQualityButton");
 			game.Run("tap Home/OptionMenu/PushButton");

@@ -60,7 +60,7 @@ namespace Galmeza.Tests
 			int frameRate = Application.targetFrameRate;
 			game.Run("tap " + Ui + "/ScrollView/Content/Information2");
 			game.Run("wait 3");
-			Assert.Matches("web page: http://127.0.0.1:\\d+/web/info_gasha.html\\?uid=1&uuid=5b1f.* \\(visible\\)", game.Run("show"));
+			Assert.Matches("web page: http://127.0.0.1:\\d+/web/info_gasha.html\\?uid=2&uuid=" + game.Server.State["player"]["uuid"] + " \\(visible\\)", game.Run("show"));
 			Assert.Equal(10, Application.targetFrameRate);
 			game.Run("tap " + Ui + "/CloseButton");
 			game.Run("wait 3");
@@ -82,17 +82,20 @@ namespace Galmeza.Tests
 		}
 
 		[Fact]
-		public void CloseOnTheListClosesTheDialogOnceAndTheBackKeyDoesTheSame()
+		public void CloseOrTheBackKeyOnTheListGoesBackToTheReturnPage()
 		{
-			using var game = Game.Start("Information");
+			using var game = Game.Start("Home");
+			game.Run("tap Home/HomeUi/BannerArea/Banner2");
+			game.Run("wait 3");
 			game.Run("tap " + Ui + "/CloseButton");
-			Assert.DoesNotContain("InformationDialog", game.Run("show"));
-			game.Run("call Information/InformationDialog OpenDialog");
+			game.Run("wait 3");
+			Assert.StartsWith("scene: Information", game.Run("show"));
 			game.Run("tap " + Ui + "/CloseButton");
-			Assert.Contains("InformationDialog", game.Run("show"));
-			game.Restart("Information");
+			Assert.StartsWith("scene: Home", game.Run("show"));
+			Assert.EndsWith("is not shown", game.Run("tap " + Ui + "/CloseButton"));
+			game.Run("jump Information");
 			game.Run("key escape");
-			Assert.DoesNotContain("InformationDialog", game.Run("show"));
+			Assert.StartsWith("scene: Home", game.Run("show"));
 		}
 	}
 }

@@ -61,13 +61,16 @@ namespace Galmeza.Tests
 		public void EachTabsTutorialShowsOnceAndATabTapStoresTheType()
 		{
 			using var game = Open(false, 2);
-			Assert.Contains("tutorial: TutorialBattleLegendia", game.Run("show"));
+			Assert.Contains("StepText: \"TutorialBattleLegendia\"", game.Run("show"));
 			Assert.True((bool)game.Server.State["serverData"]["Tutorial_BattleLegendia"]);
 			game.Run("tap " + Ui + "DisableTab1");
 			string screen = game.Run("show");
-			Assert.Contains("tutorial: TutorialNormalLegendia", screen);
+			Assert.Contains("StepText: \"TutorialNormalLegendia\"", screen);
 			Assert.Equal(1, SceneChangeManager.LegendiaCheckSceneType);
 			Assert.Equal(new[] { "炎竜イグニス", "雷鳥ケラウノス" }, Names(screen));
+			game.Run("tap Boot/TutorialUi/Window");
+			Assert.DoesNotContain("StepText", game.Run("show"));
+			Assert.Null(TutorialManager.Current);
 			TutorialManager.ResetFlags();
 			game.Run("tap " + Ui + "DisableTab0");
 			Assert.Null(TutorialManager.Current);

@@ -1,5 +1,6 @@
 using System;
 using Example;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Galmeza.Tests
@@ -42,6 +43,14 @@ namespace Galmeza.Tests
 			Assert.Equal(3, screen.Split("LegendiaIcon(Clone)").Length - 1);
 			Assert.Contains("NameText: \"氷狼フェンリル\"", screen);
 			Assert.Contains("report: tapped 炎竜イグニス", screen);
+		}
+
+		[Fact]
+		public void WithoutEventsOrLegendiaTheControlsStayEmpty()
+		{
+			using var game = Game.Start("Debug", state => { state["wars"]["events"] = new JArray(); state["cards"]["userLegendia"] = new JArray(); state["cards"]["equipLegendia"] = new JArray(); });
+			string screen = game.Run("widgets chapters stages legendia");
+			Assert.EndsWith("  Stages\n  Legendia\nreport: 0 chapters , no data 0", screen);
 		}
 
 		[Fact]
