@@ -57,10 +57,10 @@ namespace Example
 
 		static void Stages(GameObject parent)
 		{
-			List<MStage> stages = MasterDataStage.GetAllData().FindAll(s => WarsManager.EventList.Take(1).Any(e => e.chapterId == s.chapterId));
-			if (stages.Count == 0) {
+			if (WarsManager.EventList.Count == 0) {
 				return;
 			}
+			List<MStage> stages = MasterDataStage.GetAllData().FindAll(s => s.chapterId == WarsManager.EventList[0].chapterId);
 			ServerData.RequestAddData("stageid_" + stages.Last().stageId, stages.Last().stageId);
 			foreach (MStage stage in stages) {
 				StageButtonData button = Wiring.Add<StageButtonData>(parent, "StageButton_" + stage.stageId);

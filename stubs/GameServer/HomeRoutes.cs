@@ -13,10 +13,6 @@ namespace GameServer
 	{
 		JObject Home { get { return (JObject)State["home"]; } }
 
-		/// <summary>The state as the server started: the starting player each new account begins as.</summary>
-		JObject start;
-		int lastUid;
-
 		JObject UserInfoJson()
 		{
 			return new JObject

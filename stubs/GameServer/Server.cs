@@ -31,6 +31,9 @@ namespace GameServer
     {
         /// <summary>data.json as loaded, changed in memory by the routes while the server runs.</summary>
         public JObject State;
+        /// <summary>The state as the server started: the starting player each new account begins as (noauth/user_create).</summary>
+        JObject start;
+        int lastUid;
         /// <summary>Writes one line a request to the console.</summary>
         public bool Log;
 
