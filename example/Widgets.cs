@@ -150,13 +150,8 @@ namespace Example
 		{
 			report.Add("push at start " + PushState());
 			Type push = typeof(Boot).Assembly.GetType("Galmeza.PushManager");
-			Action<string, object> send = (name, arg) => push.GetMethod(name).Invoke(null, arg == null ? null : new[] { arg });
-			send("SendLaunchEvent", null);
-			send("SendLoginEvent", null);
-			send("SendCreateAccountEvent", null);
-			send("SendHeroPowerTag", PlayerManager.HeroPower);
-			send("SendUidTag", Data.Load(Data.Key.UID, -1));
-			send("SendNotificationTag", true);
+			// the program sends the login, account, hero power and notification ones itself
+			push.GetMethod("SendLaunchEvent").Invoke(null, null);
 			GameObject manager = ((Component)UnityEngine.Object.FindObjectOfType(push)).gameObject;
 			manager.SetActive(false);
 			report.Add("push stopped " + PushState());

@@ -66,6 +66,8 @@ namespace Galmeza
                     {
                         Data.Save(Data.Key.UID, form.userInfo.uid);
                         Data.Save(Data.Key.UUID, form.userInfo.uuid);
+                        PushManager.SendCreateAccountEvent();
+                        PushManager.SendUidTag(form.userInfo.uid);
                     });
                 }
                 ServerData.Load(pack);

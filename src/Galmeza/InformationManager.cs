@@ -23,6 +23,9 @@ namespace Galmeza
 		IEnumerator SceneInitializer.Initialize()
 		{
 			backKeyStart = false;
+			// The dialog closed on the last visit stays inactive in the kept scene, and InformationUi
+			// can start the asked notice only while it is active.
+			informationDialog.gameObject.SetActive( true );
 			// Waits until the notices have come from the server and the list rows are built, so
 			// the dialog never opens on an empty list.
 			yield return StartCoroutine( informationUi.Load() );

@@ -114,6 +114,7 @@ namespace Galmeza
                 UserInfo = form.userInfo;
                 UserGem = form.userGem;
                 UserItems = form.listUserItem;
+                PushManager.SendLoginEvent();
             });
         }
 

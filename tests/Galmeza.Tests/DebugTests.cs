@@ -24,7 +24,10 @@ namespace Galmeza.Tests
 		public void TheStartCreatesTheAccountOnceAndAgainAfterTheAccountReset()
 		{
 			using var game = Game.Start("Debug");
+			Assert.Single(GrowthPush.GetInstance().TrackedEvents, "CreateAccount");
+			Assert.Equal("2", GrowthPush.GetInstance().Tags["UID"]);
 			game.Restart("Debug");
+			Assert.DoesNotContain("CreateAccount", GrowthPush.GetInstance().TrackedEvents);
 			Assert.Contains("UidText: \"2\"", game.Run("show"));
 			Assert.Equal(2, PlayerManager.UserInfo.uid);
 

@@ -20,6 +20,8 @@ namespace Galmeza.Tests
 			Assert.Contains("Banner1: sprite", screen);
 			Assert.DoesNotContain("Banner3", screen);
 			Assert.Contains("Message: \"1日目 Vジェム ×50\"", screen);
+			Assert.Contains("Login", GrowthPush.GetInstance().TrackedEvents);
+			Assert.Equal(PlayerManager.HeroPower.ToString(), GrowthPush.GetInstance().Tags["HeroPower"]);
 			game.Restart("Home");
 			Assert.DoesNotContain("LoginBonusDialog", game.Run("show"));
 			Assert.Equal(550, (int)game.Server.State["player"]["gemQuantity"]);

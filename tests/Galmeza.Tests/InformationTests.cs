@@ -93,7 +93,13 @@ namespace Galmeza.Tests
 			game.Run("tap " + Ui + "/CloseButton");
 			Assert.StartsWith("scene: Home", game.Run("show"));
 			Assert.EndsWith("is not shown", game.Run("tap " + Ui + "/CloseButton"));
-			game.Run("jump Information");
+			game.Run("tap Home/HomeUi/BannerArea/Banner2");
+			game.Run("wait 3");
+			Assert.Matches("/web/info_gasha.html\\S* \\(visible\\)", game.Run("show"));
+			game.Run("tap " + Ui + "/CloseButton");
+			game.Run("wait 3");
+			game.Run("tap " + Ui + "/CloseButton");
+			game.Run("jump Information?InformationDefaultDetailID=0");
 			game.Run("key escape");
 			Assert.StartsWith("scene: Home", game.Run("show"));
 		}

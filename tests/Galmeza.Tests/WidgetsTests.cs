@@ -77,9 +77,8 @@ namespace Galmeza.Tests
 		public void PushManager()
 		{
 			string screen = Widgets("push");
-			Assert.Contains("report: push at start started True token DEVELOPMENT badge clears 1 events [Launch] tags [Device=", screen);
-			Assert.Contains("report: push stopped started False token DEVELOPMENT badge clears 1 events [Launch,Launch,Login,CreateAccount]", screen);
-			Assert.Matches(@",HeroPower=\d+,UID=-?\d+,PushNotification=ON\]", screen);
+			Assert.Contains("report: push at start started True token DEVELOPMENT badge clears 1 events [Launch,CreateAccount] tags [Device=", screen);
+			Assert.Contains("report: push stopped started False token DEVELOPMENT badge clears 1 events [Launch,CreateAccount,Launch]", screen);
 		}
 
 		[Fact]
