@@ -167,8 +167,7 @@ namespace Galmeza
         }
 
         /// <summary>
-        /// Linear search by cid over the shown icons; returns null when the card is not listed, and
-        /// callers here dereference the result directly.
+        /// Linear search by cid over the shown icons; returns null when the card is not listed.
         /// </summary>
         private CardData GetCardData(UserCardDto userCard)
         {
@@ -459,8 +458,9 @@ namespace Galmeza
                                         }
                                         // i is the loop variable captured by the lambda, but
                                         // return right after opening the dialog stops the loop, so
-                                        // i still points at the clashing card when OK runs.
-                                        SwitchCheck(GetCardData(addCardList[i]));
+                                        // i still points at the clashing card when OK runs; it is
+                                        // removed by index, as it may have no shown icon.
+                                        addCardList.RemoveAt(i);
                                         SwitchCheck(cardData);
                                         SystemDialog.CloseDialog();
                                     },
@@ -570,7 +570,11 @@ namespace Galmeza
             }
 
             cardStatus.SettingFavoriteButton();
-            GetCardData(cardStatus.CurrentCard).UpdateFavorite();
+            CardData cardData = GetCardData(cardStatus.CurrentCard);
+            if (cardData != null)
+            {
+                cardData.UpdateFavorite();
+            }
         }
 
         private void UpdateFavorite(DeckForm form)
@@ -617,8 +621,12 @@ namespace Galmeza
             }
             else
             {
-                GetCardData(cardStatus.CurrentCard).UpdateIsJoin();
-                GetCardData(cardStatus.CurrentCard).UpdateFavorite();
+                CardData cardData = GetCardData(cardStatus.CurrentCard);
+                if (cardData != null)
+                {
+                    cardData.UpdateIsJoin();
+                    cardData.UpdateFavorite();
+                }
                 // Removed so a later SwapDeck does not count this card as still in the deck.
                 currentDeckList.Remove(cardStatus.CurrentCard);
             }

@@ -364,9 +364,9 @@ namespace Galmeza
 					switch (gashaView.viewFlag)
 					{
 						case 1:
-							// viewFlag 1 shows only when this per-file server key is true, then
-							// sets it again; any other flag always shows.
-							if (ServerData.Get("GashaView_" + gashaView.fileName, false))
+							// viewFlag 1 shows only while this per-file server key is unset, then
+							// sets it, so it shows once; any other flag always shows.
+							if (!ServerData.Get("GashaView_" + gashaView.fileName, false))
 							{
 								ServerData.RequestAddData("GashaView_" + gashaView.fileName, true, null);
 								previewGashaInfo(gashaView);
@@ -384,7 +384,7 @@ namespace Galmeza
 				GashaInfoShowNum++;
 				// When the current banner did not open a dialog, recursion moves straight on so
 				// skipped entries do not stall the queue.
-				if (GashaInfoShowNum < GashaInfoNum)
+				if (GashaInfoShowNum < GashaInfoNum && !infoViewUi.IsOpen)
 				{
 					showGashaInfo();
 				}

@@ -343,7 +343,7 @@ namespace Galmeza
 
 				//ボタンを押した際BGMの再生を行う
 				BgmID bgmtype = (BgmID)Enum.Parse(typeof(BgmID),gashaInfo.musicFile);
-				SceneChangeManager.PlayBgm(gashaBGM[0]);
+				SceneChangeManager.PlayBgm(bgmtype);
 				
 
 				//ボタンを押した際の効果音再生

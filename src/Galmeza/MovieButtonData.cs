@@ -43,6 +43,11 @@ namespace Galmeza
 				stageTitleText.text = title;
 			}
 
+			if (stage == null)
+			{
+				return;
+			}
+
 			//ステージ撃破NEW表示
 			int str = ServerData.Get<int>("stageid_" + stage.stageId, -1);
 

@@ -215,6 +215,7 @@ namespace Galmeza
 			iconImage.gameObject.SetActive(false);
 			cardModel.gameObject.SetActive(false);
 			legendiaIcon.gameObject.SetActive(false);
+			galmezaId = -1;
 
 
 			// Only the first entry of goodsJson decides the preview; an empty array from goodsInfo

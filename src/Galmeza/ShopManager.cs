@@ -213,6 +213,7 @@ namespace Galmeza
 
 			// 誕生日ダイアログのＵＩイベント削除.
 			birthdayDialog.OnClickOkEvent -= OnClickBirthdayOk;
+			birthdayDialog.OnClickCancelEvent -= OnClickBirthdayCancel;
 
 			// 誕生日確認ダイアログのＵＩイベント削除.
 			birthdayConfirmationDialog.OnClickYesEvent -= OnClickBirthdayYes;

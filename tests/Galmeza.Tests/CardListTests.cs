@@ -112,17 +112,24 @@ namespace Galmeza.Tests
 		}
 
 		[Fact]
-		public void AddWithNoShownCardSelectedAsksAndCancelStays()
+		public void AddWithNoShownCardSelectedAsksAndCancelStaysThenSwitchesWithTheUnshownCard()
 		{
 			using var game = Open(true);
 			game.Run("jump Debug");
-			SceneChangeManager.FilterUserCard = new List<UserCardDto> { DeckManager.GetUserCardDataFromId(107) };
+			SceneChangeManager.FilterUserCard = new List<UserCardDto> { DeckManager.GetUserCardDataFromId(102) };
 			game.Run("jump CardListSelect");
 			game.Run("tap CardListSelect/CardListSelectUi/AddDeckButton");
 			Assert.Contains("カードが選択されていませんがよろしいですか？", game.Run("show"));
 			game.Run("tap Boot/SystemDialog/CancelButton");
 			Assert.StartsWith("scene: CardListSelect", game.Run("show"));
 			Assert.Equal(3, Deck(game).Length);
+
+			// 101, in the deck but not shown, is the same character as 102.
+			game.Run("tap " + List + "102");
+			game.Run("tap Boot/SystemDialog/OkButton");
+			Assert.True(Checked(game, 102));
+			game.Run("tap CardListSelect/CardListSelectUi/AddDeckButton");
+			Assert.Equal(new long[] { 2, 3, 4 }, Deck(game).OrderBy(id => id));
 		}
 
 		[Fact]

@@ -73,7 +73,7 @@ namespace Galmeza.Tests
 			Assert.DoesNotContain("MultiGashaButton", screen);
 			Assert.Contains("StepUpIcon: sprite stepupgasha/stepup_1", screen);
 			Assert.Contains("CostNum: \"所持数:2\"", screen);
-			Assert.Equal("BGM_08_48/BGM_08_48", CriAtom.CurrentBgm);
+			Assert.Equal("BGM_29/BGM_29", CriAtom.CurrentBgm);
 			Assert.DoesNotMatch("黒翼ガシャ: \\[button disabled\\]\\s+NameText: \"黒翼ガシャ\"\\s+GashaIcon: \\S+\\s+NewIcon", screen);
 			Assert.Equal(1003001, (int)game.Server.State["serverData"]["gasha_gsid_1003001"]);
 		}
@@ -152,16 +152,16 @@ namespace Galmeza.Tests
 		}
 
 		[Fact]
-		public void ViewBannersOpenOneAfterAnother()
+		public void ViewBannersOpenOneAfterAnotherAndAFlagOneBannerOnlyOnce()
 		{
-			using var game = Open(data => { data["Tutorial_Limitbreak"] = true; data["GashaView_view_campaign"] = true; });
+			using var game = Open(data => data["Tutorial_Limitbreak"] = true);
 			Assert.Contains("ViewImage: sprite gashaview/view_newseries", game.Run("show"));
 			game.Run("tap Gasha/InfoDialog/CloseButton");
 			Assert.Contains("ViewImage: sprite gashaview/view_campaign", game.Run("show"));
+			Assert.True((bool)game.Server.State["serverData"]["GashaView_view_campaign"]);
 			game.Run("tap Gasha/InfoDialog/CloseButton");
 			Assert.DoesNotContain("InfoDialog", game.Run("show"));
 
-			game.Server.State["serverData"]["GashaView_view_campaign"] = false;
 			game.Restart("Gasha");
 			game.Run("tap Gasha/InfoDialog/CloseButton");
 			Assert.DoesNotContain("InfoDialog", game.Run("show"));
