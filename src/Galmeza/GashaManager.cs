@@ -109,11 +109,10 @@ namespace Galmeza
                 {
 					GashaInfoNum = AllGashaManager.gashaInfoViewList.Count;
 					GashaInfoShowNum = 0;
-					GashaViewDto gashaView = null;
 					var viewImage = new List<string>();
 					for (var i = 0; i < GashaInfoNum; i++)
 					{
-						gashaView = AllGashaManager.gashaInfoViewList[i];
+						var gashaView = AllGashaManager.gashaInfoViewList[i];
 						viewImage.Add(AssetBundleUtility.GetAssetBundlePath(AssetBundleType.gashaview, gashaView.fileName));
 					}
 					// All banner images are loaded up front so each dialog can open immediately
@@ -252,9 +251,7 @@ namespace Galmeza
 				return;
 			}
 
-			var keyCode = KeyCode.Escape;
-
-			if (Input.GetKey(keyCode))
+			if (Input.GetKey(KeyCode.Escape))
 			{
 				if (!this.isPushBackKey)
 				{
@@ -315,26 +312,22 @@ namespace Galmeza
 
 		public	IEnumerator showGashaResult(List<DrawnCardDto> drawnList)
 		{
-			IEnumerator GashaCoroutin = null;
+			IEnumerator gashaCoroutine = null;
 			// Indexes drawnList[0], so an empty draw list throws here.
 			Debug.Log(drawnList[0].afterUserCardDto.tUserCard.cid.ToString());
-			var card = drawnList[0].afterUserCardDto;
 			for(int i = 0; i < drawnList.Count; i++)
 			{
-				if(GashaCoroutin == null)
+				if(gashaCoroutine == null)
 				{
-					card = drawnList[i].afterUserCardDto;
-
 					var firstCard = drawnList[i] == drawnList[0];
 
 					var nextCard = (i + 1) < drawnList.Count;
 
-					var fusionCard = drawnList[i].beforeUserCardDto != null;
 					// Reveals run one at a time: each card's sequence finishes before the next
 					// starts, and nextCard tells it whether more cards follow.
-					GashaCoroutin = getNewCardLoopUi.GetNewCardLoop(drawnList[i],firstCard,nextCard);
-					yield return StartCoroutine(GashaCoroutin);
-					GashaCoroutin = null;
+					gashaCoroutine = getNewCardLoopUi.GetNewCardLoop(drawnList[i],firstCard,nextCard);
+					yield return StartCoroutine(gashaCoroutine);
+					gashaCoroutine = null;
 				}
 				// Every drawn card is added to the recent list.
 				PartyManager.AddRecentlyCardList(drawnList[i].afterUserCardDto);

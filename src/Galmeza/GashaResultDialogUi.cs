@@ -48,8 +48,8 @@ namespace Galmeza
 	        this.callback = callback;
 	        // ガチャ結果の一覧
             if ( ResultBase == null ) return;
-            foreach (Transform i in ResultBase.transform) {
-                if( !(i.gameObject.name == "Cards") )i.gameObject.SetActive (false);
+            foreach (Transform child in ResultBase.transform) {
+                if( !(child.gameObject.name == "Cards") )child.gameObject.SetActive (false);
 			}
 			var cards = new List<UserCardDto>();
 			for(int j = 0; j< getCards.Count; j++)
@@ -65,16 +65,15 @@ namespace Galmeza
 					cards.Add(getCards[j].beforeUserCardDto);
 				}
 			}
-			var num = getCards.Count;
 			// The template stays inactive; only its clones are shown.
 			m_ItemBase.gameObject.SetActive(false);
-			for(int i = 0; i < num; i++)
+			for(int i = 0; i < getCards.Count; i++)
 			{
-				RectTransform obj = Instantiate(m_ItemBase);
-				obj.transform.SetParent(ResultBase.transform, false);
-				obj.transform.localScale = UnityEngine.Vector3.one;
-				obj.gameObject.SetActive(true);
-				Item item = obj.GetComponentInChildren<Item>();
+				RectTransform itemRect = Instantiate(m_ItemBase);
+				itemRect.transform.SetParent(ResultBase.transform, false);
+				itemRect.transform.localScale = UnityEngine.Vector3.one;
+				itemRect.gameObject.SetActive(true);
+				Item item = itemRect.GetComponentInChildren<Item>();
 						item.cardIconManager = this.GetComponent <CardIconManager>();
 				item.UpdateItem(i, cards);				
 			}

@@ -53,10 +53,9 @@ namespace Galmeza
 			{
 				// Empty slots are skipped, but the slot index i is still passed so attributes stay
 				// aligned.
-				var isSkill = this.skill[i] != null;
-				if(isSkill)
+				if(this.skill[i] != null)
 				{
-					var dispInfo = GameObject.Instantiate(chargeTimePrefab) as GameObject;
+					var dispInfo = GameObject.Instantiate(chargeTimePrefab);
 					dispInfo.transform.SetParent(dispArea.transform);
 					dispInfo.transform.localScale = Vector3.one;
 					dispInfo.SetActive(true);

@@ -225,8 +225,7 @@ namespace Galmeza
 				bool isNotTutorial = ServerData.Get<bool>("Tutorial"+TutorialManager.TutorialProgress.Gasha ,false);
 
 				//Order比較用Lamda式
-				Comparison<GashaInfoDto> comparison = (GashaInfoDto a , GashaInfoDto b )=> { return b.listOrder - a.listOrder; };
-				gashaInfo.Sort(comparison);
+				gashaInfo.Sort((a, b) => b.listOrder - a.listOrder);
 
 				// showGashaId is the requested id taken in Initialize. showIndex falls back to 0
 				// when no series matches showId.
@@ -288,7 +287,7 @@ namespace Galmeza
 			}
 		}
 
-		void stopTween()
+		void DeselectAllSeriesButtons()
 		{
 			int max = gashaSeriesButtonList.Count;
 			for(int i = 0; i < max; i++)
@@ -303,19 +302,18 @@ namespace Galmeza
 		List<UnityEngine.UI.Button> gashaSeriesButtonList = new List<UnityEngine.UI.Button>();
 		
 		/// <summary>
-		/// The button starts dimmed and clickable. Clicking it dims every button through stopTween
-		/// and then lights and locks this one, so exactly one series is selected.
+		/// The button starts dimmed and clickable. Clicking it dims every button through
+		/// DeselectAllSeriesButtons and then lights and locks this one, so exactly one series is selected.
 		/// </summary>
-		private void createGashaSeries(GashaInfoDto gashaInfo,int num)
+		private void createGashaSeries(GashaInfoDto gashaInfo,int index)
 		{
 			//ガシャシリーズ情報入力ボタンを作成
-			GameObject g;
-			g = Instantiate(GashaSeriesButton);
-			g.transform.SetParent(GashaSeriesField.transform, false);
-			g.transform.localScale = Vector3.one;
-			GashaButtonData data = g.GetComponent<GashaButtonData>();
-			data.Initialize(gashaInfo,(int)showGashaId);
-			UnityEngine.UI.Button GashaButton = g.GetComponent<UnityEngine.UI.Button>();
+			GameObject seriesButton = Instantiate(GashaSeriesButton);
+			seriesButton.transform.SetParent(GashaSeriesField.transform, false);
+			seriesButton.transform.localScale = Vector3.one;
+			GashaButtonData data = seriesButton.GetComponent<GashaButtonData>();
+			data.Initialize(gashaInfo,showGashaId);
+			UnityEngine.UI.Button GashaButton = seriesButton.GetComponent<UnityEngine.UI.Button>();
 			GashaButton.name = gashaInfo.name;
 			
 			GashaButton.interactable = true;
@@ -325,7 +323,7 @@ namespace Galmeza
 			GashaButton.onClick.AddListener(()=>
 		                                {
 				createCardLineup(gashaInfo);
-				stopTween();
+				DeselectAllSeriesButtons();
 				showGashaId = gashaInfo.gsid;
 				// The new badge is turned off only after the server confirms the save.
 				if(data.isNewItem())
@@ -383,10 +381,10 @@ namespace Galmeza
 				else
 				{
 					string salesFilePath = AssetBundleUtility.GetAssetBundlePath(AssetBundleType.gashastamp, gashaInfo.salesFile); 
-					Texture2D getAssetLogo = ResourceManager.GetAsset<Texture2D>(salesFilePath);
-					if(getAssetLogo != null)
+					Texture2D salesStampTexture = ResourceManager.GetAsset<Texture2D>(salesFilePath);
+					if(salesStampTexture != null)
 					{
-						bannerSale.sprite = Sprite.Create(getAssetLogo,new Rect(0,0,getAssetLogo.width,getAssetLogo.height),new Vector2(0.5f, 0.5f));
+						bannerSale.sprite = Sprite.Create(salesStampTexture,new Rect(0,0,salesStampTexture.width,salesStampTexture.height),new Vector2(0.5f, 0.5f));
 					}
 					bannerSale.gameObject.SetActive(true);
 				}
@@ -406,34 +404,34 @@ namespace Galmeza
             // rarities outside 1–6 match no case and are dropped from the line-up.
             for (int i = gashaInfo.listCid.Count - 1; i >= 0; i--)
             {
-                UserCardDto testcard = DeckManager.GetUserCardDataFromId(gashaInfo.listCid[i]);
-                if (testcard != null)
+                UserCardDto card = DeckManager.GetUserCardDataFromId(gashaInfo.listCid[i]);
+                if (card != null)
                 {
-                    int rarity = testcard.mCard.rarity;
+                    int rarity = card.mCard.rarity;
                     switch (rarity)
                     {
                         case 1:
-                            LineUpCardD.Add(testcard);
+                            LineUpCardD.Add(card);
                             break;
 
                         case 2:
-                            LineUpCardC.Add(testcard);
+                            LineUpCardC.Add(card);
                             break;
 
                         case 3:
-                            LineUpCardR.Add(testcard);
+                            LineUpCardR.Add(card);
                             break;
 
                         case 4:
-                            LineUpCardSR.Add(testcard);
+                            LineUpCardSR.Add(card);
                             break;
 
                         case 5:
-                            LineUpCardUR.Add(testcard);
+                            LineUpCardUR.Add(card);
                             break;
 
                         case 6:
-                            LineUpCardLR.Add(testcard);
+                            LineUpCardLR.Add(card);
                             break;
                     }
                 }
@@ -443,56 +441,50 @@ namespace Galmeza
             // ascending mGalmeza.listOrder.
             if (LineUpCardLR.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardLR.Sort(comparison);
+                LineUpCardLR.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardLR);
             }
             if (LineUpCardUR.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardUR.Sort(comparison);
+                LineUpCardUR.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardUR);
             }
             if (LineUpCardSR.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardSR.Sort(comparison);
+                LineUpCardSR.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardSR);
             }
             if (LineUpCardR.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardR.Sort(comparison);
+                LineUpCardR.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardR);
             }
             if (LineUpCardC.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardC.Sort(comparison);
+                LineUpCardC.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardC);
             }
             if (LineUpCardD.Count > 0)
             {
-                Comparison<UserCardDto> comparison = (UserCardDto a, UserCardDto b) => { return a.mGalmeza.listOrder - b.mGalmeza.listOrder; };
-                LineUpCardD.Sort(comparison);
+                LineUpCardD.Sort((a, b) => a.mGalmeza.listOrder - b.mGalmeza.listOrder);
                 LineUpCard.AddRange(LineUpCardD);
             }
             itemControllerLimited.Inisialize (LineUpCard);
 			//ガシャ情報は念のため保存しておく
 			previewGashaInfo = gashaInfo;
             //10連ガシャは、再掲2回目が0なら無い扱い
-            bool isFeferred = false;
+            bool isSingleDrawOnly = false;
             // A second draw entry whose drawableQuantity is 1 is treated like having no multi
             // draw, so only the single-draw button is shown.
             if (gashaInfo.listGashaDrawInfoDto.Count > 1)
             {
-                isFeferred = gashaInfo.listGashaDrawInfoDto[1].drawableQuantity == 1;
+                isSingleDrawOnly = gashaInfo.listGashaDrawInfoDto[1].drawableQuantity == 1;
             }
 
 			stepUpIcon.gameObject.SetActive(false);
             // listGashaDrawInfoDto[0] is read here and again below for the cost display. Each
             // series is assumed to have at least one draw entry.
-            if (gashaInfo.listGashaDrawInfoDto.Count < 2 || isFeferred)
+            if (gashaInfo.listGashaDrawInfoDto.Count < 2 || isSingleDrawOnly)
             {
                 //一回分のみの場合ボタンを中央にくるように移動させる
                 multipleGasha.SetActive(false);
@@ -504,14 +496,14 @@ namespace Galmeza
 				{
 					stepUpIcon.gameObject.SetActive(true);
 					//ステップアイコン表示
-					string stepUp = AssetBundleUtility.GetAssetBundlePath(AssetBundleType.stepupgasha, gashaInfo.salesMsg);
+					string stepUpIconPath = AssetBundleUtility.GetAssetBundlePath(AssetBundleType.stepupgasha, gashaInfo.salesMsg);
 		
-					string[] paths = {stepUp};
+					string[] paths = {stepUpIconPath};
 					StartCoroutine(ResourceManager.LoadAssets(paths,() =>{
-                        Texture2D getAsset = ResourceManager.GetAsset<Texture2D>(stepUp);
-						if(getAsset != null)
+                        Texture2D stepUpTexture = ResourceManager.GetAsset<Texture2D>(stepUpIconPath);
+						if(stepUpTexture != null)
 						{
-							stepUpIcon.sprite = Sprite.Create(getAsset, new Rect(0, 0, getAsset.width, getAsset.height), new Vector2(0.5f, 0.5f));
+							stepUpIcon.sprite = Sprite.Create(stepUpTexture, new Rect(0, 0, stepUpTexture.width, stepUpTexture.height), new Vector2(0.5f, 0.5f));
 						}
 					}));
 				}
@@ -564,11 +556,11 @@ namespace Galmeza
 					() => { isLoading = false; }
 				);
 			//ガシャを引いた場合のリクエストパック記入(カード報酬取得　GashaForm)
-			DrawGashaDto postData1 = new DrawGashaDto ();
+			DrawGashaDto postData = new DrawGashaDto ();
 			// selectGashaDrawId has to be set by the caller before this coroutine starts.
-			postData1.gdid = selectGashaDrawId;
+			postData.gdid = selectGashaDrawId;
 			Api.AddReqeustQueueData<GashaForm> (pack
-				, postData1
+				, postData
 				, GashaResultUpdate
 			);
 			//チュートリアルガシャチュートリアル
@@ -613,8 +605,7 @@ namespace Galmeza
 				//１回でもレジェンドが出たらアンケートを開く
 				if(!isOpenReview && dropCards[i].afterUserCardDto.mCard.rarity > 4 && showGashaId != tutorialGashaId)
 				{
-					int value = ServerData.Get<int>("isFirstGetLegendCard", -1);
-					if(value == -1)
+					if(ServerData.Get<int>("isFirstGetLegendCard", -1) == -1)
 					{
 						ServerData.RequestAddData("isFirstGetLegendCard", 1);
 						isOpenReview = true;
@@ -628,7 +619,7 @@ namespace Galmeza
 				rarityList.Add(dropCards[i].afterUserCardDto.mCard.rarity);
 			}
 
-			int indexB = 0;
+			int swapIndex = 0;
 
 			//powerEnerceによってレアリティ1が一番上に来ているリストがあるため修正を行う
 			if(listCount > 1 && rarityList[0] < 4)
@@ -637,14 +628,14 @@ namespace Galmeza
 				{
 					if(rarityList[i] > rarityList[i - 1])
 					{
-						indexB = i;
+						swapIndex = i;
 						break;
 					}
 				}
 
-				if(indexB > 0)
+				if(swapIndex > 0)
 				{
-					Swap(dropCards, 0, indexB);
+					Swap(dropCards, 0, swapIndex);
 				}
 			}
 			
@@ -692,9 +683,9 @@ namespace Galmeza
 		}
 
 		// サーバデータをリロードしてガシャ画面初期化
-		public void reloadServerData(int showNum)
+		public void reloadServerData(int gashaSeriesId)
 		{
-			SceneChangeManager.gashaSeriesID = showNum;			
+			SceneChangeManager.gashaSeriesID = gashaSeriesId;			
 			//ガシャ画面の初期化前にガシャ出現
 			StartCoroutine(Initialize());	//gashaUi.Initializeはボタン生成を行う
 
@@ -793,8 +784,8 @@ namespace Galmeza
 			{
 				Destroy(child.gameObject);
 			}
-			// The button list is cleared together with the destroyed objects, so stopTween and the
-			// highlight never touch destroyed buttons.
+			// The button list is cleared together with the destroyed objects, so DeselectAllSeriesButtons
+			// and the highlight never touch destroyed buttons.
 			gashaSeriesButtonList.Clear();
 		}
 		
