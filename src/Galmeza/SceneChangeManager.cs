@@ -455,14 +455,14 @@ namespace Galmeza
 		public static void SceneChange(SceneID currentScene, SceneID nextScene) {
 			// A request for the scene already in flight is dropped, so repeated taps start only
 			// one transition; nextScene is cleared back to None only at the very end of
-			// SceneChange2.
+			// SceneChangeRoutine.
 			if (SingletonMonoBehaviour<SceneChangeManager>.Instance.nextScene == nextScene) {
 				return;
 			}
 			SingletonMonoBehaviour<SceneChangeManager>.Instance.nextScene = nextScene;
 			// The coroutine runs on the singleton so it outlives the scene being left; the
 			// tutorial reset below runs immediately, before any loading has happened.
-			SingletonMonoBehaviour<SceneChangeManager>.Instance.StartCoroutine(SceneChange2(currentScene, nextScene));
+			SingletonMonoBehaviour<SceneChangeManager>.Instance.StartCoroutine(SceneChangeRoutine(currentScene, nextScene));
 
 			TutorialUi.SetEnd(false, true);
 			if (nextScene == SceneID.TermsOfService) {
@@ -475,7 +475,7 @@ namespace Galmeza
 		/// (initialized); the load count is raised first and lowered only after Initialize, so the
 		/// progress display stays up across the whole load.
 		/// </summary>
-		static IEnumerator SceneChange2(SceneID currentScene, SceneID nextScene) {
+		static IEnumerator SceneChangeRoutine(SceneID currentScene, SceneID nextScene) {
 			ProgressManager.IncLoadCount();
 			ProgressManager.UpdateLoadingProgress(0f);
 
@@ -601,19 +601,18 @@ namespace Galmeza
 					//外部リンク
 					Application.OpenURL(url.value);
 				} else {
-					string[] array = msg.Split(new char[]{ '?' });
-					string targetScene = array[0];
-					List<string> param = 1 < array.Length ? new List<string>(array[1].Split(new char[]{ '&' })) : new List<string>();
+					string[] sceneAndQuery = msg.Split(new char[]{ '?' });
+					string targetScene = sceneAndQuery[0];
+					List<string> param = 1 < sceneAndQuery.Length ? new List<string>(sceneAndQuery[1].Split(new char[]{ '&' })) : new List<string>();
 
 					SceneID targetSceneId = (SceneID)Enum.Parse(typeof(SceneID), targetScene);
 					for (int i = 0, size = param.Count; i < size; i ++) {
 						string[] keyValue = param[i].Split(new char[]{ '=' });
 						if (1 < keyValue.Length) {
-							Type type = typeof(SceneChangeManager);
-							PropertyInfo pInfo = type.GetProperty(keyValue[0]);
+							PropertyInfo property = typeof(SceneChangeManager).GetProperty(keyValue[0]);
 							// The instance argument is ignored for static properties, so the
 							// setter is called directly; the value must parse as an int.
-							pInfo.SetValue(SingletonMonoBehaviour<SceneChangeManager>.Instance, int.Parse(keyValue[1]), null);
+							property.SetValue(SingletonMonoBehaviour<SceneChangeManager>.Instance, int.Parse(keyValue[1]), null);
 						}
 					}
 

@@ -447,23 +447,23 @@ namespace Galmeza
 		public void AddShopObject(GoodsDto goodsDto, ShopDto shopDto)
 		{
 			//オブジェクトを生成しデータを流し込んでから商品表示エリア配下に移動する
-			GameObject obj = GameObject.Instantiate(shopPrefab);
+			GameObject productObject = GameObject.Instantiate(shopPrefab);
 			// worldPositionStays=false keeps the prefab's local layout under the scroll area. The
 			// billing overloads below use the default parenting, which keeps world position
 			// instead.
-			obj.transform.SetParent(shopArea.transform, false);
+			productObject.transform.SetParent(shopArea.transform, false);
 			//localScaleを消すと描画上のズレが生じやすいので必ず書くこと
-			obj.transform.localScale = Vector3.one;
+			productObject.transform.localScale = Vector3.one;
 			// Forces z to 0 so UI items don't drift in depth after reparenting.
-			Vector3 tempScale = obj.transform.localPosition;
-			tempScale.z = 0;
-			obj.transform.localPosition = tempScale;
+			Vector3 localPosition = productObject.transform.localPosition;
+			localPosition.z = 0;
+			productObject.transform.localPosition = localPosition;
 
 			//表示OKなので表示
-			obj.SetActive(true);
+			productObject.SetActive(true);
 
 			// The prefab must carry a ShopItemData component, otherwise data is null here.
-			ShopItemData data = obj.GetComponent<ShopItemData>();
+			ShopItemData data = productObject.GetComponent<ShopItemData>();
 
 			data.Initialize(goodsDto, shopDto);
 			data.OnPointerUpEvent = OnClickProduct;
@@ -478,18 +478,18 @@ namespace Galmeza
 		/// </summary>
 		public void AddShopObject(BillingDto billing)
 		{
-			GameObject obj = GameObject.Instantiate(shopPrefab);
-			obj.transform.SetParent(shopArea.transform);
+			GameObject productObject = GameObject.Instantiate(shopPrefab);
+			productObject.transform.SetParent(shopArea.transform);
 			//localScaleを消すと描画上のズレが生じやすいので必ず書くこと
-			obj.transform.localScale = Vector3.one;
-			Vector3 tempScale = obj.transform.localPosition;
-			tempScale.z = 0;
-			obj.transform.localPosition = tempScale;
+			productObject.transform.localScale = Vector3.one;
+			Vector3 localPosition = productObject.transform.localPosition;
+			localPosition.z = 0;
+			productObject.transform.localPosition = localPosition;
 
 			//表示OKなので表示
-			obj.SetActive(true);
+			productObject.SetActive(true);
 
-			ShopItemData data = obj.GetComponent<ShopItemData>();
+			ShopItemData data = productObject.GetComponent<ShopItemData>();
 			data.Initialize(billing);
 			data.OnPointerUpEvent = OnClickProduct;
 
@@ -500,18 +500,18 @@ namespace Galmeza
 		/// </summary>
 		public void AddShopObject(MBilling billing)
 		{
-			GameObject obj = GameObject.Instantiate(shopPrefab);
-			obj.transform.SetParent(shopArea.transform);
+			GameObject productObject = GameObject.Instantiate(shopPrefab);
+			productObject.transform.SetParent(shopArea.transform);
 			//localScaleを消すと描画上のズレが生じやすいので必ず書くこと
-			obj.transform.localScale = Vector3.one;
-			Vector3 tempScale = obj.transform.localPosition;
-			tempScale.z = 0;
-			obj.transform.localPosition = tempScale;
+			productObject.transform.localScale = Vector3.one;
+			Vector3 localPosition = productObject.transform.localPosition;
+			localPosition.z = 0;
+			productObject.transform.localPosition = localPosition;
 
 			//表示OKなので表示
-			obj.SetActive(true);
+			productObject.SetActive(true);
 
-			ShopItemData data = obj.GetComponent<ShopItemData>();
+			ShopItemData data = productObject.GetComponent<ShopItemData>();
 			data.Initialize(billing);
 			data.OnPointerUpEvent = OnClickProduct;
 
@@ -604,10 +604,9 @@ namespace Galmeza
 			}
 
 			//取り扱っていないモードの場合のメッセージ
-			MExternalConst strConst = null;
 			// When this text exists, an empty billing list shows it in place of the generic "none"
 			// text.
-			strConst = MasterDataExternalConst.GetExternalConstData("BILLING_DISABLE_AND");
+			MExternalConst strConst = MasterDataExternalConst.GetExternalConstData("BILLING_DISABLE_AND");
 
 			//ショップパターンごと商品生成
 			int productCount = 0;
