@@ -96,8 +96,7 @@ namespace Galmeza
             // removals in SwapDeck.
             addCardList = new List<UserCardDto>(currentDeckList);
 
-            bool isCard = dispCardsList.Count > 0;
-            ui.DispNonePossession(!isCard);
+            ui.DispNonePossession(dispCardsList.Count == 0);
 
             AtomSoundManager.LoadSe(SeCueSheet.Common, true);
 
@@ -308,7 +307,7 @@ namespace Galmeza
 
 
 
-            bool ischeck = false;
+            bool anyShownCardSelected = false;
             for (int i = 0; i < dispCardsList.Count; i++)
             {
                 if (dispCardsList[i].tUserCard == null)
@@ -323,12 +322,12 @@ namespace Galmeza
                     }
                     if (dispCardsList[i].tUserCard.cid == addCardList[j].tUserCard.cid)
                     {
-                        ischeck = true;
+                        anyShownCardSelected = true;
                         break;
                     }
                 }
             }
-            if (ischeck)
+            if (anyShownCardSelected)
             {
                 SwapDeck();
             }
@@ -380,16 +379,16 @@ namespace Galmeza
             // 取り外しカード
             for (int i = 0; i < this.currentDeckList.Count; ++i)
             {
-                bool find = true;
+                bool notSelected = true;
                 for (int j = 0; j < addCardList.Count; ++j)
                 {
                     if (this.currentDeckList[i].tUserCard.cid == addCardList[j].tUserCard.cid)
                     {
-                        find = false;
+                        notSelected = false;
                         break;
                     }
                 }
-                if (find)
+                if (notSelected)
                 {
                     removeCards.Add(this.currentDeckList[i].tUserCard.id);
                 }

@@ -38,26 +38,16 @@ namespace Galmeza
         {
             // Scrolling stays disabled until the tutorial is finished.
             scrollRect.enabled = TutorialManager.EndTutorial();
-            bool ischeck = false;
-            if (SceneChangeManager.AddDeckFlag)
-            {
-                ischeck = true;
-            }
+            bool isAddDeckMode = SceneChangeManager.AddDeckFlag;
             // Pick mode shows cancel and add-to-deck; browse mode shows close instead.
-            closeButton.gameObject.SetActive(!ischeck);
-            cancelButton.gameObject.SetActive(ischeck);
-            addDeckButton.gameObject.SetActive(ischeck);
-
-            bool isFilter = false;
-            if (SceneChangeManager.FromHomeDeckFlag)
-            {
-                isFilter = true;
-            }
+            closeButton.gameObject.SetActive(!isAddDeckMode);
+            cancelButton.gameObject.SetActive(isAddDeckMode);
+            addDeckButton.gameObject.SetActive(isAddDeckMode);
 
             // The filter button is shown only when the list was opened from home.
-            filterButton.gameObject.SetActive(isFilter);
+            filterButton.gameObject.SetActive(SceneChangeManager.FromHomeDeckFlag);
 
-            AddDeckDescription.SetActive(ischeck);
+            AddDeckDescription.SetActive(isAddDeckMode);
         }
 
         public void OnClickClose()

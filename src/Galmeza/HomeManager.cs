@@ -288,11 +288,11 @@ namespace Galmeza
         void OnClickStrengthening()
         {
             AtomSoundManager.PlaySe(SeCue.button_touch);
-            // Sets up the card list scene: stage 0, the fixed selection value 101, a filter of up
+            // Sets up the card list scene: stage 0, the recently used selection, a filter of up
             // to 100 recently used cards, no deck adding, and a return to Home.
             SceneChangeManager.CurrentStageIndex = 0;
             Debug.Log("フィルター最近使った");
-            SceneChangeManager.SelectGalmeza = 101;
+            SceneChangeManager.SelectGalmeza = SceneChangeManager.RECENTLY;
             SceneChangeManager.FilterUserCard = PartyManager.GetRecentlyCardList(100);
             SceneChangeManager.AddDeckFlag = false;
             SceneChangeManager.FromHomeDeckFlag = true;

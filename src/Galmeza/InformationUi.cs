@@ -212,12 +212,12 @@ namespace Galmeza
 		/// </summary>
 		public void EnableTab( Tabs tab )
 		{
-			int Type_Index = (int)tab;
+			int requestedTabIndex = (int)tab;
 			// イベント情報表示の場合　特別な処理を通す
 			if (SceneChangeManager.SetInformationMode == SceneChangeManager.InformationMode.Event)
 			{
 				// テキストをイベントのものに変える
-				mainTabText.text = tabObject[1].GetComponentInChildren<Text>().text;
+				mainTabText.text = tabObject[(int)Tabs.EventInformation].GetComponentInChildren<Text>().text;
 				
 				// タブ表示をすべて落とす
 				for (int tabIndex = 0; tabIndex < tabObject.Length; tabIndex++)
@@ -233,14 +233,14 @@ namespace Galmeza
 				{
 					// The button of the selected tab is hidden and all others are shown. windowBG
 					// shows the selected state.
-					tabObject[tabIndex].SetActive(Type_Index != tabIndex);
+					tabObject[tabIndex].SetActive(requestedTabIndex != tabIndex);
 				}
 			}
 
 			//指定のタブ以外ウインドBGは非表示
 			for ( int index = 0; index < windowBG.Length; index++ )
 			{
-				windowBG[index].SetActive( Type_Index == index );
+				windowBG[index].SetActive( requestedTabIndex == index );
 			}
 
 			switch ( tab )
@@ -314,8 +314,7 @@ namespace Galmeza
 			if ( null != nonePossessionText )
 			{
 				// Shows the "nothing to show" text when the filter leaves zero notices.
-				bool info_num_flag = (dispDataList.Count <= 0);
-				nonePossessionText.SetActive( info_num_flag );
+				nonePossessionText.SetActive( dispDataList.Count <= 0 );
 			}
 		}
 

@@ -40,13 +40,13 @@ namespace Galmeza
             var scaler = UIManager.UiSsOverlayRootCanvas.GetComponent<CanvasScaler>();
             var width = ScreenManager.width;
             var height = ScreenManager.height;
-            var vector = new Vector3[4];
+            var corners = new Vector3[4];
             var rectTransform = GetComponent<RectTransform>();
-            rectTransform.GetWorldCorners(vector);
-            left = (int)vector[0].x;
-            right = (int)(width - vector[3].x);
-            top = (int)(height - vector[1].y);
-            bottom = (int)vector[0].y;
+            rectTransform.GetWorldCorners(corners);
+            left = (int)corners[0].x;
+            right = (int)(width - corners[3].x);
+            top = (int)(height - corners[1].y);
+            bottom = (int)corners[0].y;
             var webview = GetComponent<WebViewObject>();
             webview.SetMargins(left, top, right, bottom);
         }
