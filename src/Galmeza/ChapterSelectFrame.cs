@@ -68,13 +68,13 @@ namespace Galmeza
 					}
 
 					//プレファブを生成していく
-					GameObject obj = GameObject.Instantiate(chapterObjectPrefab);
+					GameObject chapterObject = GameObject.Instantiate(chapterObjectPrefab);
 
-					obj.transform.SetParent(this.chapterArea.transform);
-					obj.transform.localScale = Vector3.one;
-					obj.transform.localPosition = Vector3.one;
+					chapterObject.transform.SetParent(this.chapterArea.transform);
+					chapterObject.transform.localScale = Vector3.one;
+					chapterObject.transform.localPosition = Vector3.one;
 
-					obj.SetActive(true);
+					chapterObject.SetActive(true);
 
 					//バナー画像取得
 					Sprite sprite = null;
@@ -88,7 +88,7 @@ namespace Galmeza
 					}
 
 					//生成したオブジェクトのスクリプトを取得
-					ChapterButtonData data = obj.GetComponent<ChapterButtonData>();
+					ChapterButtonData data = chapterObject.GetComponent<ChapterButtonData>();
 					data.Initialize(eventList[i], sprite);
 					// The lambda captures this iteration's data, so each button reports its own
 					// chapter.
@@ -101,7 +101,7 @@ namespace Galmeza
 						}
 					});
 
-					createChapterList.Add(obj);
+					createChapterList.Add(chapterObject);
 				}
 			}
 

@@ -133,7 +133,7 @@ namespace Galmeza
             int uid = Data.Load(Data.Key.UID, -1);
             string uuid = Data.Load(Data.Key.UUID, string.Empty);
             uidText.text = uid.ToString();
-            uuidText.text = uuid.ToString();
+            uuidText.text = uuid;
         }
 
 
@@ -205,9 +205,9 @@ namespace Galmeza
             GUI.Label(new Rect(0, height, 1000, 200), "screen : width:" + screenWidth + " height:" + screenHeight);
 
             height -= textHeight;
-            var resolutWidth = Screen.currentResolution.width;
-            var resolutHeight = Screen.currentResolution.height;
-            GUI.Label(new Rect(0, height, 1000, 200), "resolut : width:" + resolutWidth + " height:" + resolutHeight);
+            var resolutionWidth = Screen.currentResolution.width;
+            var resolutionHeight = Screen.currentResolution.height;
+            GUI.Label(new Rect(0, height, 1000, 200), "resolut : width:" + resolutionWidth + " height:" + resolutionHeight);
 
             height -= textHeight;
             var scaler = UIManager.UiSsOverlayRootCanvas.GetComponent<CanvasScaler>();

@@ -1,7 +1,7 @@
 namespace Galmeza
 {
     /// <summary>
-    /// The card list's evolution view (the scene holds it; nothing is shown in it yet).
+    /// The card list's evolution view (the scene holds it; nothing is shown in it).
     /// </summary>
     public class EvolutionViewUi : CustomMonoBehaviour
     {

@@ -38,11 +38,10 @@ namespace Galmeza
 					 ++i )
 			{
 				// 怪人アイコンプレファブ複製（ボタンに設定されたイベントを残すためComponentでコピー、lyoutSortなどのScript利用も実行させるためSetActive(true)）
-				var comp = legendiaIconObject;
-				var clone = Instantiate( comp );
+				var clone = Instantiate( legendiaIconObject );
 				// Passing false keeps the template's local layout, so layout groups size each
 				// clone like the template.
-				clone.transform.SetParent( comp.transform.parent, false );
+				clone.transform.SetParent( legendiaIconObject.transform.parent, false );
 				clone.SetActive( true );
 
 				// 怪人アイコンをCommonAssetsイベント設定
@@ -51,9 +50,6 @@ namespace Galmeza
 
 				// 表示した怪人リストに追加
 				legendiaIconList.Add( legendiaIcon );
-
-				// アイコン用ボタンインスタンス取得
-				var button = clone.GetComponent<Button>();
 			}
 		}
 

@@ -35,25 +35,25 @@ namespace Galmeza
 			//レジェンダリアアイコン生成
 			List<UserLgdDto> legendiaList = DeckManager.GetAllUserLegendia();
 			cnt = legendiaList.Count;
-			for ( int count = 0; count < cnt; count++ )
+			for ( int i = 0; i < cnt; i++ )
 			{
 				// Entries that are null or have no master data are skipped.
-				if ( null == legendiaList[count] )
+				if ( null == legendiaList[i] )
 				{
 					continue;
 				}
 
 				//noneでない場合はタイプ確認
-				if ( null == legendiaList[count].mLegendia )
+				if ( null == legendiaList[i].mLegendia )
 				{
 					continue;
 				}
 
 				//No.0でない場合はタイプ確認
-				if ( 0 != legendiaList[count].mLegendia.lgdType )
+				if ( 0 != legendiaList[i].mLegendia.lgdType )
 				{
 					//バトルかノーマルか独自レジェンダリアの切り替え
-					if ( SceneChangeManager.LegendiaCheckSceneType != legendiaList[count].mLegendia.lgdType )
+					if ( SceneChangeManager.LegendiaCheckSceneType != legendiaList[i].mLegendia.lgdType )
 					{
 						continue;
 					}
@@ -66,18 +66,16 @@ namespace Galmeza
 
 				// 怪人アイコンを設定
 				var icon = clone.GetComponent<LegendiaIcon>();
-				icon.Initialize( legendiaList[count], OnClicLegendiaIconEvent );
+				icon.Initialize( legendiaList[i], OnClicLegendiaIconEvent );
 
 				// 表示した怪人リストに追加
 				addLegendiaList.Add( icon );
 			}
 
 			// レジェンダリア何もない場合、
-			var flag = ( 0 == addLegendiaList.Count );
-
 			if ( null != nonePossessionText )
 			{
-				nonePossessionText.SetActive( flag );
+				nonePossessionText.SetActive( 0 == addLegendiaList.Count );
 			}
 		}
 	}

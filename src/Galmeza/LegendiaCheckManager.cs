@@ -35,9 +35,9 @@ namespace Galmeza
 			pathList.Add( AssetBundleUtility.GetAssetBundlePath( AssetBundleType.tutorial, "tutorial_20" ) );
 			var galmezaNum = TextManager.GetExternalConstxtText("GalmezaCount", 40);
 			// The loop is inclusive. A count of 40 adds 41 emblem paths, for indices 0 to 40.
-			for ( var galmezaCount = 0; galmezaCount <= galmezaNum; ++galmezaCount )
+			for ( var i = 0; i <= galmezaNum; ++i )
 			{
-				pathList.Add( GalmezaLogoManager.GetGalmezaEmblemAssetPath( galmezaCount ) );
+				pathList.Add( GalmezaLogoManager.GetGalmezaEmblemAssetPath( i ) );
 			}
 			yield return StartCoroutine( ResourceManager.LoadAssets( pathList.ToArray() ) );
 

@@ -66,8 +66,7 @@ namespace Galmeza
 				}
 				else if ( legendiaImage != null )
 				{
-					int sid = legendia.mLegendia.lgdId;
-					legendiaImage.sprite = LegendiaSpritManager.GetSprite( sid );
+					legendiaImage.sprite = LegendiaSpritManager.GetSprite( legendia.mLegendia.lgdId );
 				}
 
 				// 怪人情報から名称背景画像取得

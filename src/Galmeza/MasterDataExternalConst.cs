@@ -2,9 +2,9 @@ namespace Galmeza
 {
     public class MasterDataExternalConst : MsgPackData<MasterDataExternalConst, MExternalConst>
     {
-        public static MExternalConst GetExternalConstData(string id)
+        public static MExternalConst GetExternalConstData(string key)
         {
-            return Find(r => r.key == id);
+            return Find(r => r.key == key);
         }
     }
 }

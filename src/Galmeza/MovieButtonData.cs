@@ -49,9 +49,9 @@ namespace Galmeza
 			}
 
 			//ステージ撃破NEW表示
-			int str = ServerData.Get<int>("stageid_" + stage.stageId, -1);
+			int seenStageId = ServerData.Get<int>("stageid_" + stage.stageId, -1);
 
-			bool newFlag = !(str == stage.stageId);
+			bool newFlag = !(seenStageId == stage.stageId);
 
 			newIconObject.SetActive(newFlag);
 

@@ -108,8 +108,8 @@ namespace Galmeza
 
             // Only NONE is handled here. Any other condition id falls through and yields false, so
             // a new condition never fires until a case is added.
-            Condition ConditionId = (Condition)PassiveConditionData.condId;
-            switch (ConditionId)
+            Condition condition = (Condition)PassiveConditionData.condId;
+            switch (condition)
             {
                 case Condition.NONE:	// なし　常に発動
                     Result = true;

@@ -105,10 +105,10 @@ namespace Galmeza
         }
 
         /// <summary>
-        /// Units absent from isMales count as female; units absent from colors, or with a colour
+        /// Units absent from maleUnitIds count as female; units absent from colors, or with a colour
         /// that has no setting, are tinted white.
         /// </summary>
-        public void Init(HashSet<int> isMales, Dictionary<int, Character.Color> colors)
+        public void Init(HashSet<int> maleUnitIds, Dictionary<int, Character.Color> colors)
         {
             if (nodes.Count <= 0)
             {
@@ -123,7 +123,7 @@ namespace Galmeza
                 GameObject currentNode = nodes[i].baseNode;
                 if (nodes[i].femaleNode != null)
                 {
-                    bool isMale = isMales.Contains(nodes[i].unitId);
+                    bool isMale = maleUnitIds.Contains(nodes[i].unitId);
                     if (isMale)
                     {
                         currentNode.SetActive(true);

@@ -60,9 +60,9 @@ namespace Galmeza
 			Energy.text = stage.energy.ToString();
 
 			//ステージ撃破NEW表示
-			int str = ServerData.Get<int>("stageid_" + stage.stageId, -1);
+			int seenStageId = ServerData.Get<int>("stageid_" + stage.stageId, -1);
 
-			bool newFlag = !(str == stage.stageId);
+			bool newFlag = !(seenStageId == stage.stageId);
 
 			newIconObject.SetActive(newFlag);
 
@@ -113,9 +113,9 @@ namespace Galmeza
 			long min = (msec - (hour * 3600 * 1000)) / (1000 * 60);
 			long sec = (msec - (hour * 3600 * 1000) - (min * 1000 * 60)) / 1000;
 
-			string minit = (10 > min)? "0" : string.Empty;
-			string second = (10 > sec)? "0" : string.Empty;
-			return hour + ":" + minit + min + ":" + second + sec;
+			string minutePad = (10 > min)? "0" : string.Empty;
+			string secondPad = (10 > sec)? "0" : string.Empty;
+			return hour + ":" + minutePad + min + ":" + secondPad + sec;
 		}
 	}
 
