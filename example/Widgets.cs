@@ -102,12 +102,12 @@ namespace Example
 				BattleManager.AddBattleUnit(new BattleUnit { unitType = side, hp = hp, battleCard = new BattleUnit.BattleCard { card = card } });
 			}
 			var effects = new[] { PassiveSkill.Effect.NODAMAGE_EXCEPT_COMBO, PassiveSkill.Effect.CRITICAL_ELEMENT, PassiveSkill.Effect.DAMAGE_ELEMENT };
-			Func<Func<PassiveSkill.Effect, List<MPassiveEffect>>, string> list = get => string.Join(" ", effects.Select(e => e + "=[" + string.Join(",", get(e).Select(p => p.psvEffectId)) + "]"));
+			Func<Func<PassiveSkill.Effect, List<MPassiveEffect>>, string> describeEffects = get => string.Join(" ", effects.Select(e => e + "=[" + string.Join(",", get(e).Select(p => p.psvEffectId)) + "]"));
 			foreach (var side in new[] { BattleUnit.UnitType.PLAYER, BattleUnit.UnitType.ENEMY }) {
 				foreach (BattleUnit unit in BattleManager.GetBattleUnits(side).Where(u => u.battleCard.card.mCard.psvId != 0)) {
-					report.Add(side + " " + unit.battleCard.card.mCard.cid + " hp " + unit.hp + ": " + list(e => PassiveSkill.GetEffects(unit, e)));
+					report.Add(side + " " + unit.battleCard.card.mCard.cid + " hp " + unit.hp + ": " + describeEffects(e => PassiveSkill.GetEffects(unit, e)));
 				}
-				report.Add(side + " side: " + list(e => PassiveSkill.GetEffects(side, e)));
+				report.Add(side + " side: " + describeEffects(e => PassiveSkill.GetEffects(side, e)));
 			}
 		}
 

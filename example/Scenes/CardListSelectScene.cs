@@ -23,7 +23,7 @@ namespace Example
 			// the list: cells cloned from ItemBase under the scroll view's content
 			ScrollRect scroll = Wiring.Add<ScrollRect>(ui.gameObject, "ScrollRect");
 			GameObject content = Wiring.Child(scroll.gameObject, "Content");
-			CardIconManager icons = content.AddComponent<CardIconManager>();
+			content.AddComponent<CardIconManager>();
 			ItemControllerLimited cells = content.AddComponent<ItemControllerLimited>();
 			GameObject cell = Wiring.Child(content, "ItemBase");
 			CardData card = Wiring.Fill(cell.AddComponent<CardData>());

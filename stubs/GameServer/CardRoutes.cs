@@ -61,7 +61,7 @@ namespace GameServer
 			return rows.Select(r => (long)r["id"]).DefaultIfEmpty(0).Max() + 1;
 		}
 
-		bool Owned(JToken ids)
+		bool OwnsAllCards(JToken ids)
 		{
 			return ids.All(id => Cards["userCards"].Any(row => (long)row["id"] == (long)id));
 		}
@@ -89,7 +89,7 @@ namespace GameServer
 		{
 			var add = request["listAddId"] ?? new JArray();
 			var remove = request["listRemoveId"] ?? new JArray();
-			if (!Owned(add))
+			if (!OwnsAllCards(add))
 			{
 				return Error(301, "所持していないカードです");
 			}
@@ -114,7 +114,7 @@ namespace GameServer
 		[Route("party/update")]
 		JToken PartyUpdate(JObject request)
 		{
-			if (!Owned(request["listId"]))
+			if (!OwnsAllCards(request["listId"]))
 			{
 				return Error(301, "所持していないカードです");
 			}

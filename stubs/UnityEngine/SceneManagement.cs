@@ -39,18 +39,18 @@ namespace UnityEngine.SceneManagement
 		// LoadScene builds at once (the host boots with it); LoadSceneAsync at the start of the next frame.
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
-			if (Builder(sceneName, out var build)) Load(New(sceneName), mode, build);
+			if (TryGetBuilder(sceneName, out var build)) Load(New(sceneName), mode, build);
 		}
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
-			if (!Builder(sceneName, out var build)) return null;
+			if (!TryGetBuilder(sceneName, out var build)) return null;
 			var op = new AsyncOperation();
 			var data = New(sceneName);
 			s_Pending.Add(() => { Load(data, mode, build); op.Complete(); });
 			return op;
 		}
 
-		static bool Builder(string name, out Action build)
+		static bool TryGetBuilder(string name, out Action build)
 		{
 			if (s_Builders.TryGetValue(name, out build)) return true;
 			Debug.Log("Error: Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 7: the card list screen.</summary>
+	/// <summary>The card list screen.</summary>
 	public class CardListTests
 	{
 		const string List = "CardListSelect/CardListSelectUi/ScrollRect/Content/Card_";

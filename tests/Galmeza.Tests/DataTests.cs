@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 3's network and data layer: Api packs and errors, ServerData, master data loads.</summary>
+	/// <summary>The network and data layer: Api packs and errors, ServerData, master data loads.</summary>
 	public class DataTests
 	{
 		static ServerData.SaveDto Save(string key, int value)

@@ -8,15 +8,15 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 8: the gacha screen, its draws with reveal and result, banners, review, pages and back key.</summary>
+	/// <summary>The gacha screen, its draws with reveal and result, banners, review, pages and back key.</summary>
 	public class GashaTests
 	{
 		const string Ui = "Gasha/GashaUi/BaseUiRoot/";
 
 		/// <summary>Opens the Gasha scene, with the server's key/values changed first when asked.</summary>
-		static Game Open(Action<JObject> serverData = null)
+		static Game Open(Action<JObject> editServerData = null)
 		{
-			return Game.Start("Gasha", state => serverData?.Invoke((JObject)state["serverData"]));
+			return Game.Start("Gasha", state => editServerData?.Invoke((JObject)state["serverData"]));
 		}
 
 		/// <summary>Draws with the button at path, OK in the confirm dialog, then taps through the reveal.</summary>

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 5: home, its buttons, the option menu and its dialogs, the back key.</summary>
+	/// <summary>Home, its buttons, the option menu and its dialogs, the back key.</summary>
 	public class HomeTests
 	{
 		[Fact]

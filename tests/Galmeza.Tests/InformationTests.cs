@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 6: the notices, their tabs, the detail view with web pages, the back key.</summary>
+	/// <summary>The notices, their tabs, the detail view with web pages, the back key.</summary>
 	public class InformationTests
 	{
 		const string Ui = "Information/InformationDialog/InformationUi";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 10: the legendia screen.</summary>
+	/// <summary>The legendia screen.</summary>
 	public class LegendiaTests
 	{
 		const string Ui = "LegendiaCheck/LegendiaCheckUI/";

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 9: the shop screen, buying goods, the store purchase behind birthday and consent, back.</summary>
+	/// <summary>The shop screen, buying goods, the store purchase behind birthday and consent, back.</summary>
 	public class ShopTests
 	{
 		const string Item = "Shop/ShopUi/ShopBG/ScrollView/ShopArea/ShopItem(Clone)";
@@ -150,7 +150,7 @@ namespace Galmeza.Tests
 		public void EventModeShowsTheEventShopAndBackReturns()
 		{
 			using var game = Game.Start("Home");
-			game.Run("jump Shop?SetShopMode=3&ShopEventId=201&ShopReturnPage=" + (int)SceneID.WarsTop);
+			game.Run("jump Shop?SetShopMode=" + (int)SceneChangeManager.ShopMode.Event + "&ShopEventId=201&ShopReturnPage=" + (int)SceneID.WarsTop);
 			string screen = game.Run("show");
 			Assert.Matches("Tab0\\s+Enable\\s+Name: \"ロボショップ\"", screen);
 			Assert.DoesNotContain("\"アイテム\"", screen);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Galmeza.Tests
 {
-	/// <summary>Issue 11 (the `widgets` controls) and the check that resumes an interrupted store purchase.</summary>
+	/// <summary>The `widgets` controls and the check that resumes an interrupted store purchase.</summary>
 	public class WidgetsTests
 	{
 		static string Widgets(string part)
